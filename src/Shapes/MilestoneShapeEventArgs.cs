@@ -1,0 +1,5 @@
+using Crainiate.ERM4;
+
+namespace PrireNor.PM.UI.Shapes
+{
+}
