@@ -1,5 +1,3 @@
-using PrireNor.PM.UI.Logic.AddIns.ExcelAddIn;
-
 namespace PrireNor.PM.UI.Preferences
 {
     /// <summary>
