@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Xml.Serialization;
-using System.Xml;
 using System.Timers;
 
 using Crainiate.ERM4;
@@ -192,7 +191,7 @@ namespace PrireNor.PM.UI
         /// <summary>
         /// The timer callback only sets the shared static flag read by the mouse-move handler.
         /// </summary>
-        private static void onTimedEvent(Object source, ElapsedEventArgs e)
+        private static void onTimedEvent(object source, ElapsedEventArgs e)
         {
             time = true;           
         }        

@@ -197,7 +197,7 @@ namespace PrireNor.PM.UI.Controls
                 {
                   try
                   {
-                    Process newProcess = new Process();
+                    System.Diagnostics.Process newProcess = new System.Diagnostics.Process();
                     // The file name is the document itself, so it opens with the program the shell
                     // links to its type.
                     newProcess.StartInfo.FileName = filePath;

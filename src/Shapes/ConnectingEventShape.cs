@@ -147,7 +147,7 @@ namespace PrireNor.PM.UI.Shapes
 		}
 		#endregion
 		#region ICloneable implementation
-		public override Object Clone()
+		public override object Clone()
 		{
 			return new ConnectingEventShape(this);
 		}

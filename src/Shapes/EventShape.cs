@@ -191,7 +191,7 @@ namespace PrireNor.PM.UI.Shapes
 
         protected override bool ValidateBpmnElementType(GraphicalElementDescriptor bpnmElementType)
         {
-            if (bpnmElementType.Type == GraphicalElementType.Object
+            if (bpnmElementType.Type == GraphicalElementType.FlowObject
                 && bpnmElementType.FlowObjectDescription.Type == FlowObjectType.Event)
             {
                 return true;

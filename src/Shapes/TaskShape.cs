@@ -199,9 +199,9 @@ namespace PrireNor.PM.UI.Shapes
         protected override bool ValidateBpmnElementType(GraphicalElementDescriptor bpnmElementType)
         {
             // Only a flow object that is an activity of type task is accepted.
-            if (bpnmElementType.Type == GraphicalElementType.flowObject &&
-                bpnmElementType.FlowObjectDescription.Type == FlowObjectType.activity &&
-                bpnmElementType.FlowObjectDescription.ActivityDescription.Type == ActivityType.task)
+            if (bpnmElementType.Type == GraphicalElementType.FlowObject &&
+                bpnmElementType.FlowObjectDescription.Type == FlowObjectType.Activity &&
+                bpnmElementType.FlowObjectDescription.ActivityDescription.Type == ActivityType.Task)
             {
                 return true;
             }
