@@ -1,5 +1,6 @@
 using System;
 using PrireNor.PM.BPMN;
+using PrireNor.PM.UI.Shapes;
 
 namespace PrireNor.PM.UI.Logic
 {

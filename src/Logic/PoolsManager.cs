@@ -1,17 +1,12 @@
 using PrireNor.PM.UI.Shapes;
 using PrireNor.PM.BPMN;
-using PrireNor.PM.UI.Configuration;
-using PrireNor.PM.UI.Actions;
 using PrireNor.PM.UI.Controller;
 using PrireNor.PM.UI.Controls;
-using PrireNor.PM.BusinessLogic.Exceptions;
 using PrireNor.PM.BusinessEntities.Exceptions;
-using PrireNor.PM.UI.Editors;
 using PrireNor.PM.BusinessEntities;
 using PrireNor.PM.Resources;
 using PrireNor.PM.BusinessEntities.Interfaces;
 using Crainiate.ERM4;
-using PrireNor.PM.UI.Processes;
 using PrireNor.PM.Routing;
 
 namespace PrireNor.PM.UI.Logic

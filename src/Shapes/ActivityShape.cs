@@ -8,9 +8,7 @@ using Crainiate.ERM4;
 
 using PrireNor.PM.UI.Shapes.Markers;
 using PrireNor.PM.BPMN;
-using PrireNor.PM.UI.GraphConnectors;
 
-using PrireNor.PM.UI.Diagram;
 
 namespace PrireNor.PM.UI.Shapes
 {

@@ -15,6 +15,7 @@ using PrireNor.PM.Util;
 using PrireNor.PM.Routing;
 using PrireNor.PM.UI.Logic;
 using PrireNor.PM.BusinessLogic;
+using Runtime = PrireNor.PM.UI.Logic.Runtime;
 
 
 namespace PrireNor.PM.UI.Shapes 

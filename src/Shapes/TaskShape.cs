@@ -2,7 +2,6 @@ using System;
 using Crainiate.ERM4;
 using System.Runtime.Serialization;
 using PrireNor.PM.BusinessLogic;
-using PrireNor.PM.UI.Diagram;
 using PrireNor.PM.BPMN;
 using PrireNor.PM.UI.Shapes.Markers;
 using System.Drawing;

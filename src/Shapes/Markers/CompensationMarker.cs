@@ -1,5 +1,4 @@
 using Crainiate.ERM4;
-using Crainiate.ERM4.IO;
 using System.Xml.Serialization;
 using System.Drawing;
 using System.Drawing.Drawing2D;
