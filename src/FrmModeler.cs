@@ -1869,7 +1869,7 @@ namespace PrireNor.PM.UI
                 ICommand cmd = this.elementManager.UndoList.RedoCommand;
                 // The flowchart owning the command is suspended during redo, so the whole change
                 // is drawn once.
-                DiagramFlowChart flowChart = getFlowChart(cmd);
+                DiagramFlowChart flowChart = getFlowChart(cmd.DiagramId);
                 try
                 {
                     if (flowChart != null)
@@ -2109,7 +2109,7 @@ namespace PrireNor.PM.UI
             if (this.elementManager.UndoList.UndoCommand != null)
             {
                 ICommand cmd = this.elementManager.UndoList.UndoCommand;
-                DiagramFlowChart flowChart = getFlowChart(cmd);
+                DiagramFlowChart flowChart = getFlowChart(cmd.DiagramId);
                 try
                 {
                     if (flowChart != null)
