@@ -203,6 +203,12 @@ namespace Crainiate.ERM4
         {
             return Rectangle.Contains(location);
         }
+
+        /// <summary>A link handle on the port, else none.</summary>
+        public override Handle Handle(PointF location)
+        {
+            return new Handle(Contains(location) ? HandleType.Link : HandleType.None);
+        }
         #endregion
 
         #region ISerializable and ICloneable

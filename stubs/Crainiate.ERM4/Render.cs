@@ -11,7 +11,7 @@ namespace Crainiate.ERM4
     /// </summary>
     public class Render : IRender
     {
-        private const float GridSize = 20;
+        internal const float GridSize = 20;
 
         /// <summary>Creates a render with a scale of 1.</summary>
         public Render()

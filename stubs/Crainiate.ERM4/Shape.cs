@@ -492,9 +492,17 @@ namespace Crainiate.ERM4
             }
         }
 
-        /// <summary>Port (link), border (resize) or body (move) under a point in diagram coordinates.</summary>
+        /// <summary>
+        /// Port (link), border (resize) or body (move) under a point in diagram coordinates; on a
+        /// selected shape the resize handles come before the ports.
+        /// </summary>
         public override Handle Handle(PointF location)
         {
+            Handle border = BorderHandle(location);
+            if (Selected && border != null)
+            {
+                return border;
+            }
             foreach (Port port in ports.Values)
             {
                 RectangleF portRect = port.Rectangle;
@@ -504,13 +512,23 @@ namespace Crainiate.ERM4
                     return new Handle(HandleType.Link);
                 }
             }
+            if (border != null)
+            {
+                return border;
+            }
+            return new Handle(Contains(location) ? HandleType.MoveHandle : HandleType.None);
+        }
+
+        /// <summary>The resize handle under a point, or null.</summary>
+        private Handle BorderHandle(PointF location)
+        {
             RectangleF r = Rectangle;
             const float grip = 4;
             RectangleF outer = r;
             outer.Inflate(grip, grip);
             if (!outer.Contains(location))
             {
-                return new Handle(HandleType.None);
+                return null;
             }
             if (AllowScale)
             {
@@ -527,7 +545,7 @@ namespace Crainiate.ERM4
                 if (left) return new Handle(HandleType.ResizeWHandle);
                 if (right) return new Handle(HandleType.ResizeEHandle);
             }
-            return new Handle(Contains(location) ? HandleType.MoveHandle : HandleType.None);
+            return null;
         }
 
         /// <summary>Draws the solid element, then its ports (in shape-local coordinates).</summary>

@@ -120,6 +120,12 @@ namespace DDay.Update
                 throw new WebException(string.Format("The installer {0} could not be downloaded; it is on {1}.", installerUrl, effectiveDownloadPage), ex);
             }
 
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+            {
+                // A downloaded file has no execute bit here.
+                Process.Start("chmod", "+x \"" + installer + "\"").WaitForExit();
+            }
+
             ProcessStartInfo start = new ProcessStartInfo(installer, language);
             start.UseShellExecute = true;
             start.WorkingDirectory = UpdaterFolder;

@@ -22,7 +22,7 @@ namespace PrireNor.PM.UI.VistaSecurity.Permission
         {
             // Major version 6 and up covers every later Windows release, so this is true on
             // anything newer too.
-            return Environment.OSVersion.Version.Major >= 6; // this means Vista or higher.
+            return Environment.OSVersion.Platform == PlatformID.Win32NT && Environment.OSVersion.Version.Major >= 6; // this means Vista or higher.
         }
 
         public static bool IsAdmin()
