@@ -260,6 +260,8 @@ namespace DevComponents.DotNetBar
         {
             this.item = item;
             this.host = host;
+            // Ribbon items don't take the focus, so an open in-place edit keeps it.
+            this.SetStyle(ControlStyles.Selectable, false);
             this.FlatStyle = FlatStyle.Flat;
             this.FlatAppearance.BorderSize = 0;
             this.Margin = Padding.Empty;
