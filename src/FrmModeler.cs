@@ -2255,7 +2255,7 @@ namespace PrireNor.PM.UI
                 {
                     // The reminder date is set to today before the dialog opens, so that
                     // cancelling inside registration still leaves a valid reminder.
-                    ApplicationInfo.PreferencesData.RegisterReminderDate = DateTime.Now.ToShortDateString();
+                    ApplicationInfo.PreferencesData.RegisterReminderDate = DateTime.Now.Date.ToString(CultureInfo.InvariantCulture);
                     this.registration(false, true);
                     isRegistered = ApplicationInfo.PreferencesData.IsRegistered;
                 }
@@ -2309,7 +2309,7 @@ namespace PrireNor.PM.UI
 
                 if (resultRegistrationMessage == DialogResult.OK)
                 {
-                    ApplicationInfo.PreferencesData.RegisterReminderDate = DateTime.Now.ToShortDateString();
+                    ApplicationInfo.PreferencesData.RegisterReminderDate = DateTime.Now.Date.ToString(CultureInfo.InvariantCulture);
 
                     this.registration(false, true);
                     isRegistered = ApplicationInfo.PreferencesData.IsRegistered;

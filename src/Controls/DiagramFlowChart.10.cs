@@ -5,14 +5,11 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Windows.Forms;
 using PrireNor.PM.BPMN;
-using PrireNor.PM.BPMN.Collections;
 using PrireNor.PM.BusinessEntities.EventArgs;
 using PrireNor.PM.BusinessEntities.Interfaces;
 using System.Web;
-using PrireNor.PM.Resources.General.Extensions;
 using PrireNor.PM.Resources;
 using PrireNor.PM.BusinessLogic;
-using PrireNor.PM.InterOp.Visio;
 using System.IO;
 using PrireNor.PM.Util;
 using PrireNor.PM.UI.Shapes;
@@ -20,24 +17,21 @@ using Activity = PrireNor.PM.BPMN.Activity;
 using DateTime = System.DateTime;
 using PrireNor.PM.UI.Controls.Property;
 using System.Xml.Serialization;
-using ArtifactConnectorStyle = PrireNor.PM.UI.Shapes.ArtifactConnectorStyle;
 using Pool = PrireNor.PM.BPMN.Pool;
 using Lane = PrireNor.PM.BPMN.Lane;
-using Stream = PrireNor.PM.BPMN.Stream;
 using PrireNor.PM.Resources.General;
 using PrireNor.PM.BusinessEntities;
-using PrireNor.PM.Resources.UI.Controls.Common;
 
 using PrireNor.PM.Resources.UI;
 using PrireNor.PM.UI.Controls.Common;
 using PrireNor.PM.Persistence;
-using ArtifactDocument = PrireNor.PM.BPMN.ArtifactDocument;
 using SequenceFlow = PrireNor.PM.BPMN.SequenceFlow;
 using MessageFlow = PrireNor.PM.BPMN.MessageFlow;
 using Association = PrireNor.PM.BPMN.Association;
 using MessagePort = Crainiate.ERM4.MessagePort;
 using Flowchart = Crainiate.ERM4.Flowcharting.Flowchart;
 using ElementEventArgs = Crainiate.ERM4.ElementEventArgs;
+using DataObject = PrireNor.PM.BPMN.DataObject;
 
 namespace PrireNor.PM.UI.Controls
 {

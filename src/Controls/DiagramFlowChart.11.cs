@@ -18,6 +18,7 @@ using PrireNor.PM.UI.Controls.Common;
 using PrireNor.PM.UI.Logic;
 using PrireNor.PM.UI.Shapes;
 using DataObject = PrireNor.PM.BPMN.DataObject;
+using Image = System.Drawing.Image;
 
 namespace PrireNor.PM.UI.Controls
 {

@@ -11,15 +11,10 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using PrireNor.PM.UI.Controls.Common;
 using PrireNor.PM.BusinessLogic;
-using PrireNor.PM.Decorators;
-using PrireNor.PM.CustomProperties.ControlEditors;
 using System.Collections;
-using PrireNor.PM.BusinessEntities.ProcessConfig;
 using PrireNor.PM.BPMN;
 using PrireNor.PM.BusinessEntities;
-using PrireNor.PM.UI.Event;
 using PrireNor.PM.UI.Shapes;
-using PrireNor.PM.BusinessEntities.Tasks;
 using PrireNor.PM.UI.Logic;
 using PrireNor.PM.BusinessEntities.Actions;
 using PrireNor.PM.UI.Aura;
@@ -31,7 +26,7 @@ using Element = Crainiate.ERM4.Element;
 using PrireNor.PM.Persistence;
 using PrireNor.PM.Util;
 using DevComponents.DotNetBar;
-using PrireNor.PM.Printing;
+using Port = PrireNor.PM.UI.Shapes.Port;
 
 namespace PrireNor.PM.UI.Controls
 {

@@ -11,9 +11,7 @@ using Infragistics.Win.UltraWinToolbars;
 using System;
 using System.Collections.Generic;
 using System.Collections;
-using PrireNor.PM.UI.Shapes.Data;
 using PrireNor.PM.Resources.UI;
-using PrireNor.PM.BusinessObjects;
 using System.Drawing.Imaging;
 using AlphaFormTransformer;
 using System.Drawing.Drawing2D;
@@ -24,14 +22,10 @@ using PrireNor.PM.BusinessEntities.Interfaces;
 using PrireNor.PM.BusinessEntities.EventArgs;
 using PrireNor.PM.Persistence;
 using PrireNor.PM.BusinessEntities;
-using DateTimePicker = DevComponents.Editors.DateTimePicker;
-using DateTimePickerEventArgs = DevComponents.Editors.DateTimePickerEventArgs;
 using PrireNor.PM.BusinessEntities.Actions;
 using PrireNor.PM.Util;
-using PrireNor.PM.UI.Dialogs;
 using PrireNor.PM.BusinessLogic;
 using PrireNor.PM.BPMN;
-using PrireNor.PM.AuthenticationManager;
 using Font = System.Drawing.Font;
 using Keys = System.Windows.Forms.Keys;
 
@@ -355,7 +349,7 @@ namespace PrireNor.PM.UI.Controls
             this.LoadDiagram();
             // The diagram is loaded before Initialize runs. The aura, menu manager and renderer
             // are created before this, because loading may raise events that use them.
-            this.Initialize();
+            Initialize();
         }
 
         /// <summary>

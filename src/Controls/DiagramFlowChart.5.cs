@@ -9,11 +9,10 @@ using Crainiate.ERM4.Flowcharting;
 
 using PrireNor.PM.BPMN;
 using PrireNor.PM.UI.Shapes;
-using PrireNor.PM.UI.Helpers;
-using PrireNor.PM.Util.Internationalization;
 using PrireNor.PM.BusinessEntities;
 using PrireNor.PM.BusinessEntities.EventArgs;
 using PrireNor.PM.BusinessEntities.Interfaces;
+using DataObject = PrireNor.PM.BPMN.DataObject;
 
 namespace PrireNor.PM.UI.Controls
 {

@@ -5,22 +5,15 @@ using System.Drawing.Drawing2D;
 using Infragistics.Win.UltraWinToolbars;
 
 using PrireNor.PM.BPMN;
-using PrireNor.PM.BPMN.Utils;
 using PrireNor.PM.BusinessEntities;
 using PrireNor.PM.BusinessEntities.EventArgs;
 using PrireNor.PM.BusinessEntities.Interfaces;
 using PrireNor.PM.BusinessLogic;
 using PrireNor.PM.Resources;
-using PrireNor.PM.UI.AdvancedControls.Commands;
-using PrireNor.PM.UI.Commands;
 using PrireNor.PM.UI.Aura;
 using PrireNor.PM.UI.Shapes;
-using PrireNor.PM.UI.Shapes.Documentation;
-using PrireNor.PM.Util.Enums;
 using Crainiate.ERM4;
 using Crainiate.ERM4.Flowcharting;
-using Crainiate.ERM4.Schema;
-using ArtifactBonita = PrireNor.PM.BPMN.Artifacts.Artifact;
 using ArtifactShapeBonita = PrireNor.PM.UI.Shapes.ArtifactShape;
 using Object = PrireNor.PM.BPMN.Object;
 
@@ -478,6 +471,25 @@ namespace PrireNor.PM.UI.Controls
         {
 
         }
+
+        // Backing fields of the request events below.
+        private EventHandler<GraphicalElementEventArgs> aj;
+        private EventHandler<AttachedEventEventArgs> ak;
+        private EventHandler<DiagramEventArgs> al;
+        private EventHandler<GraphicalElementEventArgs> am;
+        private EventHandler<GraphicalElementEventArgs> an;
+        private EventHandler<ConnectingObjectEventArgs> ao;
+        private EventHandler<GraphicalElementEventArgs> ap;
+        private EventHandler<GraphicalElementEventArgs> aq;
+        private EventHandler<GraphicalElementEventArgs> ar;
+        private EventHandler<ElementCollectionEventArgs> at;
+        private EventHandler<PasteEventArgs> au;
+        private EventHandler<RefactorEventArgs> av;
+        private EventHandler<GraphicalElementEventArgs> aw;
+        private EventHandler<DiagramEventArgs> ax;
+        private EventHandler<GraphicalElementEventArgs> ay;
+        private EventHandler<GraphicalElementEventArgs> az;
+        private EventHandler<GraphicalElementEventArgs> ba;
 
         /// <summary>
         /// This is a notification that an element is about to be added. The event and the ones

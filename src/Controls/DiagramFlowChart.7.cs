@@ -12,12 +12,9 @@ using Crainiate.ERM4.Flowcharting;
 using PrireNor.PM.BPMN;
 using System.Drawing.Drawing2D;
 using PrireNor.PM.UI.Shapes.Markers;
-using Crainiate.ERM4.Common;
 using PrireNor.PM.UI.Shapes;
 using PrireNor.PM.UI.Controls.Editing;
 using PrireNor.PM.Documentation.Generation;
-using PrireNor.Util.Xml.Typed;
-using PrireNor.PM.Persistence.Repositories;
 using PrireNor.PM.Util;
 
 namespace PrireNor.PM.UI.Controls

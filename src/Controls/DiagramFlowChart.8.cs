@@ -9,22 +9,15 @@ namespace PrireNor.PM.UI.Controls
   using System.IO;
   using System.Windows.Forms;
   using Crainiate.ERM4;
-  using Crainiate.ERM4.Elements;
   using Crainiate.ERM4.Flowcharting;
-  using Crainiate.ERM4.LineRenderers;
-  using Crainiate.ERM4.ShapeRenderers;
-  using Crainiate.ERM4.Utility;
-  using PrireNor.PM.BPMN.Drawing.Renderers;
   using PrireNor.PM.Resources.UI;
   using PrireNor.PM.BPMN;
   using PrireNor.PM.BusinessEntities;
-  using PrireNor.PM.BusinessEntities.Diagrams;
   using PrireNor.PM.BusinessEntities.EventArgs;
   using PrireNor.PM.BusinessEntities.Interfaces;
   using PrireNor.PM.Resources;
   using PrireNor.PM.UI.Controls.Common;
   using PrireNor.PM.UI.Shapes;
-  using PrireNor.PM.UI.Shapes.Decorators;
   using PrireNor.PM.UI.Shapes.Markers;
 
   /// <summary>
@@ -269,7 +262,7 @@ namespace PrireNor.PM.UI.Controls
     /// <param name="highlightedElements">
     /// Elements that should be highlighted. Can be null.
     /// </param>
-    private void renderActionShape(Shape actionShape, Element[] highlightedElements)
+    private void renderActionShape(Shape actionShape, Element[] highlightedElements = null)
     {
       // A new highlight list each time drops the highlights of the previous render.
       RenderDesign.Highlights = new RenderList();

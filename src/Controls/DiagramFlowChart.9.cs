@@ -6,9 +6,7 @@ using PrireNor.PM.Resources.UI;
 
 // ERM engine
 using Crainiate.ERM4;
-using Crainiate.ERM4.Drawing;
 using Crainiate.ERM4.Flowcharting;
-using Crainiate.Diagramming.Routing;
 
 // Infragistic
 using Infragistics.Win;
@@ -38,6 +36,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using System.IO;
+using Port = PrireNor.PM.UI.Shapes.Port;
 
 #endregion
 

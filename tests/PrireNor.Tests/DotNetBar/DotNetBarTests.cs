@@ -113,6 +113,14 @@ namespace PrireNor.Tests.DotNetBar
 
         #endregion
 
+        // Ribbon buttons are not selectable (they leave the focus where it is), so PerformClick
+        // does nothing: raise the click a mouse click ends with.
+        private static void ClickOn(Button button)
+        {
+            typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(button, new object[] { EventArgs.Empty });
+        }
+
         [Fact]
         public void ClickingRibbonButtonRaisesItsClick()
         {
@@ -121,7 +129,7 @@ namespace PrireNor.Tests.DotNetBar
                 object sender = null;
                 form.btnPaste.Click += (s, e) => sender = s;
 
-                Find<Button>(form.rbClipboard, b => b.Text == "Paste").PerformClick();
+                ClickOn(Find<Button>(form.rbClipboard, b => b.Text == "Paste"));
 
                 Assert.Same(form.btnPaste, sender);
             }
@@ -148,7 +156,7 @@ namespace PrireNor.Tests.DotNetBar
         {
             using (RibbonForm form = Show())
             {
-                Find<Button>(form.mainRibbon, b => b.Text == "View").PerformClick();
+                ClickOn(Find<Button>(form.mainRibbon, b => b.Text == "View"));
 
                 Assert.True(form.rtiView.Checked);
                 Assert.False(form.rtiHome.Checked);
