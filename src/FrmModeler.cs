@@ -30,7 +30,6 @@ using PrireNor.PM.UI.Controls;
 using PrireNor.PM.UI.Controls.Common;
 using PrireNor.PM.UI.Controls.Editing;
 using PrireNor.PM.UI.Controls.Property;
-using PrireNor.PM.UI.Controls.Property.BPMNProperties;
 using PrireNor.PM.UI.Controls.Property.Controls;
 using PrireNor.PM.UI.Controls.Property.Wizards;
 using PrireNor.PM.UI.Controls.Property.Wizards.Html;
@@ -41,18 +40,14 @@ using PrireNor.PM.UI.Controls.Registration;
 using PrireNor.PM.UI.Controls.Validation;
 using PrireNor.PM.UI.Controller;
 using PrireNor.PM.UI.Shapes;
-using PrireNor.PM.UI.ResourcesSplashScreen;
 using PrireNor.PM.UI.Controls.VisioStenciManager;
 
 using PrireNor.PM.Util;
-using PrireNor.PM.Util.Queries;
 using PrireNor.PM.BusinessEntities.Exceptions;
 
 using PrireNor.PM.Interop;
 using PrireNor.PM.Persistence;
-using PrireNor.PM.Documentation.Enums;
 using PrireNor.PM.Util.Compression;
-using PrireNor.PM.Common;
 using PrireNor.PM.Documentation.Generation;
 
 using PrireNor.PM.Visio;
@@ -60,6 +55,8 @@ using DDay.Update;
 
 using Message = PrireNor.PM.UI.Controls.Validation.Message;
 using Object = PrireNor.PM.BPMN.Object;
+using Element = Crainiate.ERM4.Element;
+using Image = System.Drawing.Image;
 
 namespace PrireNor.PM.UI
 {
@@ -1545,7 +1542,7 @@ namespace PrireNor.PM.UI
 					printDocument.Print();
 
             }
-            catch (InvalidPrinterException exc)
+            catch (System.Drawing.Printing.InvalidPrinterException exc)
             {
                 MessageBoxPrireNor.Show(this, exc.Message, PrireNor.PM.Resources.UI.Messages.PrintCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
@@ -1727,7 +1724,7 @@ namespace PrireNor.PM.UI
 
                 #endregion
             }
-            catch (InvalidPrinterException exc)
+            catch (System.Drawing.Printing.InvalidPrinterException exc)
             {
                 MessageBoxPrireNor.Show(this, exc.Message, PrireNor.PM.Resources.UI.Messages.PrintPreviewCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
@@ -1751,7 +1748,7 @@ namespace PrireNor.PM.UI
                 PrintDocument document = this.getPrintDocument(diagram);
                 document.Print();
             }
-            catch (InvalidPrinterException exc)
+            catch (System.Drawing.Printing.InvalidPrinterException exc)
             {
                 MessageBoxPrireNor.Show(this, exc.Message, PrireNor.PM.Resources.UI.Messages.PageSetUpCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 
 using PrireNor.PM.BPMN;
 using PrireNor.PM.UI.Logic;
+using PrireNor.PM.Util;
 using PrireNor.PM.UI.Preferences;
 using DevComponents.DotNetBar;
 

@@ -5,11 +5,7 @@ using System.Xml.Serialization;
 using System.Timers;
 
 using Crainiate.ERM4;
-using Crainiate.ERM4.Routing;
-using Crainiate.ERM4.Exceptions;
-using Crainiate.Diagramming.Routing;
 
-using DevComponents.DotNetBar.SuperGrid;
 using DevComponents.DotNetBar;
 
 using PrireNor.PM.BPMN;
@@ -27,19 +23,11 @@ using PrireNor.PM.Visio;
 using PrireNor.PM.UI.Controls;
 
 using PrireNor.PM.UI.Controls.Common;
-using PrireNor.PM.UI.Controls.DataView;
 using PrireNor.PM.UI.Controls.Stencil;
 using PrireNor.PM.UI.Controls.Validation;
-using PrireNor.PM.UI.Controls.SmartTips;
-using PrireNor.PM.UI.Controls.ModelBrowser;
 using PrireNor.PM.UI.Controls.Overview;
 using PrireNor.PM.Documentation.Generation;
-using PrireNor.PM.UI.Controls.Attachments;
-using PrireNor.PM.UI.Controls.CountingElements;
-using PrireNor.PM.UI.Controls.Web;
 
-using PrireNor.PM.UI.Validations;
-using PrireNor.PM.BusinessLogic.Validation;
 
 namespace PrireNor.PM.UI
 {

@@ -4,7 +4,6 @@ using DevComponents.DotNetBar;
 using System.Windows.Forms;
 using DevComponents.DotNetBar.Rendering;
 using PrireNor.PM.UI.Controls.Stencil;
-using PrireNor.PM.ApplicationInfo.Preferences;
 using System.Drawing;
 using System.Globalization;
 using System.Threading;

@@ -68,7 +68,7 @@ namespace PrireNor.PM.Documentation.Generation
                 {
                     string title = uniqueTitle(diagram.Title, titles);
                     pages.Add(title);
-                    File.WriteAllText(Path.Combine(this.ExportPath, title + ".wiki"), writePage(diagram, title, pictures), Encoding.UTF8);
+                    File.WriteAllText(Path.Combine(this.ExportPath, title + ".wiki"), writePage(project, diagram, title, pictures), Encoding.UTF8);
                 }
 
                 login();
@@ -97,9 +97,10 @@ namespace PrireNor.PM.Documentation.Generation
 
         #region Private methods
 
-        private string writePage(DocumentedDiagram diagram, string title, List<string> pictures)
+        private string writePage(Project project, DocumentedDiagram diagram, string title, List<string> pictures)
         {
             StringBuilder text = new StringBuilder();
+            text.AppendFormat("Diagram of the project ''{0}''.\n\n", escape(project.Name));
             picture(text, diagram.Image, title + ".png", pictures);
             foreach (DocumentedElement element in diagram.Elements)
             {

@@ -56,6 +56,7 @@ namespace PrireNor.PM.UI.Controls.Property.Wizards
             Panel bottom = new Panel();
             bottom.Dock = DockStyle.Bottom;
             bottom.Height = 80;
+            bottom.Width = this.ClientSize.Width;
 
             this.pathLabel = new Label();
             this.pathLabel.SetBounds(8, 10, 80, 20);
