@@ -80,6 +80,9 @@ namespace Crainiate.ERM4
             Rectangle page = e.MarginBounds;
             float scale = Math.Min(1, Math.Min(page.Width / area.Width, page.Height / area.Height));
             Graphics graphics = e.Graphics;
+            // Points scaled to hundredths of an inch: Mono places text and images in points on a printer.
+            graphics.PageUnit = GraphicsUnit.Point;
+            graphics.ScaleTransform(0.72f, 0.72f);
             graphics.TranslateTransform(page.X, page.Y);
             graphics.ScaleTransform(scale, scale);
             graphics.TranslateTransform(-area.X, -area.Y);

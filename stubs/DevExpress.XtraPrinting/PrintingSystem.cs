@@ -235,7 +235,9 @@ namespace DevExpress.XtraPrinting
                 int next = 0;
                 document.PrintPage += delegate(object sender, PrintPageEventArgs e)
                 {
-                    e.Graphics.PageUnit = GraphicsUnit.Display;
+                    // Points scaled to hundredths of an inch: Mono places text and images in points on a printer.
+                    e.Graphics.PageUnit = GraphicsUnit.Point;
+                    e.Graphics.ScaleTransform(0.72f, 0.72f);
                     e.Graphics.TranslateTransform(-e.PageSettings.HardMarginX, -e.PageSettings.HardMarginY);
                     DrawPage(e.Graphics, next++);
                     e.HasMorePages = next < pages.Count;
