@@ -236,11 +236,11 @@ namespace PrireNor.PM.ApplicationInfo
         }
 
         /// <summary>
-        /// The main window was maximized.
+        /// The main window was maximized (at first start it is, as designed).
         /// </summary>
         public static bool Maximized
         {
-            get { return getBool("Maximized", false); }
+            get { return getBool("Maximized", true); }
             set { setValue("Maximized", toText(value)); }
         }
 

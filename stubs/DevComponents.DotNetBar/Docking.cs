@@ -417,6 +417,13 @@ namespace DevComponents.DotNetBar
             if (!this.initializing) this.PerformLayout();
         }
 
+        /// <summary>A layout asked for while the form's layout was suspended (EndInit) is done when the bar is created.</summary>
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            if (this.dirty) this.PerformLayout();
+        }
+
         protected override void OnLayout(LayoutEventArgs levent)
         {
             if (this.initializing) return;
