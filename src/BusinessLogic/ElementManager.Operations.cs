@@ -197,13 +197,14 @@ namespace PrireNor.PM.BusinessLogic
                 if (lane != null)
                 {
                     lane.ParentPool = pool;
-                    pool.Lanes.Insert(pool.Lanes.Count(l => l.GraphicalProperties.Y <= lane.GraphicalProperties.Y), lane);
+                    pool.Lanes.Insert(pool.Lanes.Count(l => l.GraphicalProperties.Y < lane.GraphicalProperties.Y), lane);
                 }
                 else
                 {
                     milestone.ParentPool = pool;
-                    pool.Milestones.Insert(pool.Milestones.Count(m => m.GraphicalProperties.X <= milestone.GraphicalProperties.X), milestone);
+                    pool.Milestones.Insert(pool.Milestones.Count(m => m.GraphicalProperties.X < milestone.GraphicalProperties.X), milestone);
                 }
+                layOutBands(pool, false);
             }
             else if (element is Group)
             {
@@ -387,6 +388,7 @@ namespace PrireNor.PM.BusinessLogic
                 }
             }
             while (gone.Count != count);
+            List<Pool> laidOut = gone.OfType<Lane>().Select(l => l.ParentPool).Concat(gone.OfType<Milestone>().Select(m => m.ParentPool)).Where(p => p != null).Distinct().ToList();
             foreach (IList<GraphicalElement> list in state.Lists.Keys.OfType<IList<GraphicalElement>>())
             {
                 for (int i = list.Count - 1; i >= 0; i--)
@@ -404,6 +406,10 @@ namespace PrireNor.PM.BusinessLogic
                     list.Remove(item);
                 }
             }
+            foreach (Pool pool in laidOut)
+            {
+                layOutBands(pool, false);
+            }
         }
 
         #endregion
@@ -417,20 +423,28 @@ namespace PrireNor.PM.BusinessLogic
         {
             changeElement(args, false, element =>
             {
+                PointF old = element.GraphicalProperties.Location;
                 element.GraphicalProperties.Location = args.GraphicalProperties.Location;
+                GraphicalProperties moved = element.GraphicalProperties;
                 Lane lane = element as Lane;
                 Milestone milestone = element as Milestone;
                 if (lane != null && lane.ParentPool != null)
                 {
-                    List<Lane> lanes = lane.ParentPool.Lanes.OrderBy(l => l.GraphicalProperties.Y).ToList();
+                    // Moved down, the lane goes below the lanes that end above its new bottom;
+                    // moved up, above the lanes that start below its new top.
+                    List<Lane> lanes = lane.ParentPool.Lanes.Where(l => l != lane).ToList();
+                    lanes.Insert(moved.Y > old.Y ? lanes.Count(l => l.GraphicalProperties.Bottom <= moved.Bottom) : lanes.Count(l => l.GraphicalProperties.Y < moved.Y), lane);
                     lane.ParentPool.Lanes.Clear();
                     lane.ParentPool.Lanes.AddRange(lanes);
+                    layOutBands(lane.ParentPool, false);
                 }
                 if (milestone != null && milestone.ParentPool != null)
                 {
-                    List<Milestone> milestones = milestone.ParentPool.Milestones.OrderBy(m => m.GraphicalProperties.X).ToList();
+                    List<Milestone> milestones = milestone.ParentPool.Milestones.Where(m => m != milestone).ToList();
+                    milestones.Insert(moved.X > old.X ? milestones.Count(m => m.GraphicalProperties.Right <= moved.Right) : milestones.Count(m => m.GraphicalProperties.X < moved.X), milestone);
                     milestone.ParentPool.Milestones.Clear();
                     milestone.ParentPool.Milestones.AddRange(milestones);
+                    layOutBands(milestone.ParentPool, false);
                 }
             });
         }
@@ -448,6 +462,11 @@ namespace PrireNor.PM.BusinessLogic
                 {
                     properties.Expanded = args.GraphicalProperties.Expanded;
                     properties.ExpandedSize = args.GraphicalProperties.ExpandedSize;
+                }
+                Swimlane band = element is Lane ? (Swimlane)((Lane)element).ParentPool : element is Milestone ? ((Milestone)element).ParentPool : element as Pool;
+                if (band != null)
+                {
+                    layOutBands((Pool)band, element is Pool);
                 }
             });
         }
@@ -676,6 +695,55 @@ namespace PrireNor.PM.BusinessLogic
                 ?? (near != null ? diagram.GetParentPool(near.Id) : null)
                 ?? mainPool(diagram);
             return pool.ProcessRef.GraphicalElements;
+        }
+
+        /// <summary>
+        /// Stacks a pool's lanes from its top and its milestones from the end of its name band,
+        /// each band as long as the pool, and fits the pool around them. After a resize of the
+        /// pool itself (poolResized), the last lane and milestone take up the difference.
+        /// </summary>
+        private static void layOutBands(Pool pool, bool poolResized)
+        {
+            GraphicalProperties poolProperties = pool.GraphicalProperties;
+            const float nameBand = 50;
+            if (pool.Lanes.Count > 0)
+            {
+                GraphicalProperties last = pool.Lanes[pool.Lanes.Count - 1].GraphicalProperties;
+                if (poolResized)
+                {
+                    last.Height += poolProperties.Height - pool.Lanes.Sum(l => l.GraphicalProperties.Height);
+                }
+                float y = 0;
+                foreach (Lane lane in pool.Lanes)
+                {
+                    GraphicalProperties properties = lane.GraphicalProperties;
+                    properties.Location = new PointF(nameBand, y);
+                    properties.Width = poolProperties.Width - nameBand;
+                    y += properties.Height;
+                }
+                poolProperties.Height = y;
+            }
+            if (pool.Milestones.Count > 0)
+            {
+                GraphicalProperties last = pool.Milestones[pool.Milestones.Count - 1].GraphicalProperties;
+                if (poolResized)
+                {
+                    last.Width += poolProperties.Width - nameBand - pool.Milestones.Sum(m => m.GraphicalProperties.Width);
+                }
+                float x = nameBand;
+                foreach (Milestone milestone in pool.Milestones)
+                {
+                    GraphicalProperties properties = milestone.GraphicalProperties;
+                    properties.Location = new PointF(x, 0);
+                    properties.Height = poolProperties.Height;
+                    x += properties.Width;
+                }
+                poolProperties.Width = x;
+                foreach (Lane lane in pool.Lanes)
+                {
+                    lane.GraphicalProperties.Width = x - nameBand;
+                }
+            }
         }
 
         private static Pool mainPool(BusinessProcessDiagram diagram)

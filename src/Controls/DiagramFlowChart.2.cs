@@ -348,7 +348,9 @@ namespace PrireNor.PM.UI.Controls
                 {
                     // The drop point is moved by half the shape size, so the shape is centred on
                     // the cursor. For example, a 100 by 60 shape dropped at (300, 200) gets its
-                    // corner at (250, 170).
+                    // corner at (250, 170). The pool and the lane or milestone place are found
+                    // from the cursor itself, as the drag preview does.
+                    PointF dropPoint = realPoint;
                     realPoint.X -= baseElement.Width / 2;
                     realPoint.Y -= baseElement.Height / 2;
 
@@ -406,7 +408,7 @@ namespace PrireNor.PM.UI.Controls
                         // element when the diagram allows only one process, except inside a
                         // sub-process. Inside a pool of a one-process diagram, non-lane shapes
                         // must lie fully within the pool.
-                        PoolShape poolShape = getPoolFromLocation(realPoint);
+                        PoolShape poolShape = getPoolFromLocation(dropPoint);
                         if (poolShape == null)
                         {
                             if (baseElement is LaneShape)
@@ -427,9 +429,8 @@ namespace PrireNor.PM.UI.Controls
                         }
                         else if (editedDiagram.OnlyOneProcess && (!(baseElement is LaneShape)))
                         {
+                            // The shape is already centred on the drop point.
                             RectangleF elementBounds = baseElement.Rectangle;
-                            elementBounds.X -= baseElement.Width / 2;
-                            elementBounds.Y -= baseElement.Height / 2;
 
                             if (!poolShape.Rectangle.Contains(elementBounds))
                             {
@@ -451,7 +452,7 @@ namespace PrireNor.PM.UI.Controls
                             if (limitsRectangle.Height > MaxDiagramSize - baseElement.Height)
                                 return;
 
-                            locateLane((LaneShape)baseElement, realPoint);
+                            locateLane((LaneShape)baseElement, dropPoint);
                             // A lane is placed by locateLane, then given a fixed X of 50 and a Y
                             // relative to its pool. This means its coordinates are pool-local.
                             baseElement.X = 50;
@@ -464,7 +465,7 @@ namespace PrireNor.PM.UI.Controls
                                     limitsRectangle.Width > MaxDiagramSize - baseElement.Width)
                                 return;
 
-                            locateMilestone((MilestoneShape)baseElement, realPoint);
+                            locateMilestone((MilestoneShape)baseElement, dropPoint);
                             // A milestone's X is made relative to its pool and its Y is set to 0,
                             // so it sits at the top of the pool.
                             baseElement.X = baseElement.X - poolShape.X;
@@ -604,7 +605,7 @@ namespace PrireNor.PM.UI.Controls
                                     else if (elementEventArgs.GraphicalElement is PrireNor.PM.BPMN.DataObject ||
                                              elementEventArgs.GraphicalElement is Annotation)
                                     {
-                                        if (!existConnector(shape, targetShape, ConnectingObjectType.Association))
+                                        if (!existConnector(targetShape, shape, ConnectingObjectType.Association))
                                         {
                                             addConnectorElement(targetShape, shape, ConnectingObjectType.Association);
                                         }

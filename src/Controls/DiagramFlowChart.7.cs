@@ -247,11 +247,10 @@ namespace PrireNor.PM.UI.Controls
                             location = new PointF(((Shape)element).Location.X - value, ((Shape)element).Location.Y);
                     }
 
-                    // When moving right, the right edge less value is tested against maxPoint,
-                    // with X=100, Width=80 and value 10 giving 170. This is the same subtraction
-                    // used for the left case.
+                    // When moving right, the right edge plus value is tested against maxPoint,
+                    // with X=100, Width=80 and value 10 giving 190.
                     if (x && !left)
-                        location = new PointF(((Shape)element).Location.X + ((Shape)element).Width - value, ((Shape)element).Location.Y);
+                        location = new PointF(((Shape)element).Location.X + ((Shape)element).Width + value, ((Shape)element).Location.Y);
 
                     if (!x)
                     {

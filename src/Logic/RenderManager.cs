@@ -49,19 +49,15 @@ namespace PrireNor.PM.UI.Logic
                 ISelectable ySelectable = (ISelectable)y;
                 ISelectable xSelectable = (ISelectable)x;
 
-                // With equal ZOrder this almost never returns 0 and is not symmetric, so the sort
-                // order of ties is not stable. A selected shape sorts after an unselected one,
-                // which draws it later and so above.
+                // A selected shape sorts after an unselected one of the same ZOrder, which draws
+                // it later and so above; two of the same state are equal.
                 if (yElement.ZOrder == xElement.ZOrder)
                 {
-                    if (!xSelectable.Selected && !ySelectable.Selected)
-                        return 1;
                     if (xSelectable.Selected && !ySelectable.Selected)
                         return 1;
                     if (ySelectable.Selected && !xSelectable.Selected)
                         return -1;
-                    if (xSelectable.Selected && xSelectable.Selected)
-                        return 1;
+                    return 0;
                 }
             }
 
