@@ -311,11 +311,11 @@ namespace PrireNor.PM.UI.Shapes
         }
 
         /// <summary>
-        /// Draws only the base swimlane, without the rotated title.
+        /// Draws the lane with its rotated title, for the pool that holds it.
         /// </summary>
         internal void InternalRender(Graphics graphics, IRender render)
         {
-            base.Render(graphics, render);
+            this.Render(graphics, render);
         }
 
         private void onLabelInvalid(object sender, EventArgs e)

@@ -73,7 +73,11 @@ namespace Crainiate.ERM4
                         }
                     }
                 }
-                if ((lineBodies || !(element is Line)) && element.Contains(p))
+                // An unfilled shape (a pool, lane or group) is hit on its outline only, so a
+                // click inside it reaches the diagram: a rubber band, or a pool or lane label.
+                Shape shape = element as Shape;
+                bool hit = shape != null && !shape.DrawBackground ? shape.OutlineContains(p) : element.Contains(p);
+                if ((lineBodies || !(element is Line)) && hit)
                 {
                     return element;
                 }
@@ -306,11 +310,14 @@ namespace Crainiate.ERM4
             Invalidate();
         }
 
-        /// <summary>Raises OnElementDoubleClick for the element under the mouse.</summary>
+        /// <summary>
+        /// Raises OnElementDoubleClick for the element the press started on (as the mouse-down
+        /// handlers may have set it), else the element under the mouse.
+        /// </summary>
         protected override void OnMouseDoubleClick(MouseEventArgs e)
         {
             base.OnMouseDoubleClick(e);
-            Element element = Owner(HitTest(PointToDiagram(e), null, true));
+            Element element = mouseElements.MouseStartElement ?? Owner(HitTest(PointToDiagram(e), null, true));
             if (element != null)
             {
                 OnElementDoubleClick(element);

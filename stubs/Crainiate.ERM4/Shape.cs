@@ -492,6 +492,17 @@ namespace Crainiate.ERM4
             }
         }
 
+        /// <summary>Whether a point in diagram coordinates lies on the outline, within the resize grip.</summary>
+        internal bool OutlineContains(PointF location)
+        {
+            RectangleF rect = Rectangle;
+            GraphicsPath p = GetPath() ?? CreateDefaultPath();
+            using (Pen pen = new Pen(Color.Black, Math.Max(BorderWidth, 1) + 7))
+            {
+                return p.IsOutlineVisible(new PointF(location.X - rect.X, location.Y - rect.Y), pen);
+            }
+        }
+
         /// <summary>
         /// Port (link), border (resize) or body (move) under a point in diagram coordinates; on a
         /// selected shape the resize handles come before the ports.
