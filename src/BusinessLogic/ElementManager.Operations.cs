@@ -194,6 +194,7 @@ namespace PrireNor.PM.BusinessLogic
                 {
                     return;
                 }
+                List<BandContent> contents = bandContents(pool);
                 if (lane != null)
                 {
                     lane.ParentPool = pool;
@@ -204,7 +205,7 @@ namespace PrireNor.PM.BusinessLogic
                     milestone.ParentPool = pool;
                     pool.Milestones.Insert(pool.Milestones.Count(m => m.GraphicalProperties.X < milestone.GraphicalProperties.X), milestone);
                 }
-                layOutBands(pool, false);
+                layOutBands(pool, false, contents);
             }
             else if (element is Group)
             {
@@ -388,7 +389,8 @@ namespace PrireNor.PM.BusinessLogic
                 }
             }
             while (gone.Count != count);
-            List<Pool> laidOut = gone.OfType<Lane>().Select(l => l.ParentPool).Concat(gone.OfType<Milestone>().Select(m => m.ParentPool)).Where(p => p != null).Distinct().ToList();
+            Dictionary<Pool, List<BandContent>> laidOut = gone.OfType<Lane>().Select(l => l.ParentPool).Concat(gone.OfType<Milestone>().Select(m => m.ParentPool))
+                .Where(p => p != null).Distinct().ToDictionary(p => p, bandContents);
             foreach (IList<GraphicalElement> list in state.Lists.Keys.OfType<IList<GraphicalElement>>())
             {
                 for (int i = list.Count - 1; i >= 0; i--)
@@ -406,9 +408,9 @@ namespace PrireNor.PM.BusinessLogic
                     list.Remove(item);
                 }
             }
-            foreach (Pool pool in laidOut)
+            foreach (KeyValuePair<Pool, List<BandContent>> pool in laidOut)
             {
-                layOutBands(pool, false);
+                layOutBands(pool.Key, false, pool.Value);
             }
         }
 
@@ -424,6 +426,8 @@ namespace PrireNor.PM.BusinessLogic
             changeElement(args, false, element =>
             {
                 PointF old = element.GraphicalProperties.Location;
+                Pool parent = element is Lane ? ((Lane)element).ParentPool : element is Milestone ? ((Milestone)element).ParentPool : null;
+                List<BandContent> contents = parent != null ? bandContents(parent) : null;
                 element.GraphicalProperties.Location = args.GraphicalProperties.Location;
                 GraphicalProperties moved = element.GraphicalProperties;
                 Lane lane = element as Lane;
@@ -436,7 +440,7 @@ namespace PrireNor.PM.BusinessLogic
                     lanes.Insert(moved.Y > old.Y ? lanes.Count(l => l.GraphicalProperties.Bottom <= moved.Bottom) : lanes.Count(l => l.GraphicalProperties.Y < moved.Y), lane);
                     lane.ParentPool.Lanes.Clear();
                     lane.ParentPool.Lanes.AddRange(lanes);
-                    layOutBands(lane.ParentPool, false);
+                    layOutBands(lane.ParentPool, false, contents);
                 }
                 if (milestone != null && milestone.ParentPool != null)
                 {
@@ -444,7 +448,7 @@ namespace PrireNor.PM.BusinessLogic
                     milestones.Insert(moved.X > old.X ? milestones.Count(m => m.GraphicalProperties.Right <= moved.Right) : milestones.Count(m => m.GraphicalProperties.X < moved.X), milestone);
                     milestone.ParentPool.Milestones.Clear();
                     milestone.ParentPool.Milestones.AddRange(milestones);
-                    layOutBands(milestone.ParentPool, false);
+                    layOutBands(milestone.ParentPool, false, contents);
                 }
             });
         }
@@ -457,16 +461,17 @@ namespace PrireNor.PM.BusinessLogic
             changeElement(args, false, element =>
             {
                 GraphicalProperties properties = element.GraphicalProperties;
+                Swimlane band = element is Lane ? (Swimlane)((Lane)element).ParentPool : element is Milestone ? ((Milestone)element).ParentPool : element as Pool;
+                List<BandContent> contents = band != null ? bandContents((Pool)band) : null;
                 properties.Size = args.GraphicalProperties.Size;
                 if (element is SubProcess)
                 {
                     properties.Expanded = args.GraphicalProperties.Expanded;
                     properties.ExpandedSize = args.GraphicalProperties.ExpandedSize;
                 }
-                Swimlane band = element is Lane ? (Swimlane)((Lane)element).ParentPool : element is Milestone ? ((Milestone)element).ParentPool : element as Pool;
                 if (band != null)
                 {
-                    layOutBands((Pool)band, element is Pool);
+                    layOutBands((Pool)band, element is Pool, contents);
                 }
             });
         }
@@ -698,11 +703,28 @@ namespace PrireNor.PM.BusinessLogic
         }
 
         /// <summary>
-        /// Stacks a pool's lanes from its top and its milestones from the end of its name band,
-        /// each band as long as the pool, and fits the pool around them. After a resize of the
-        /// pool itself (poolResized), the last lane and milestone take up the difference.
+        /// A lane or milestone with its place and the shapes in it before a change.
         /// </summary>
-        private static void layOutBands(Pool pool, bool poolResized)
+        private class BandContent
+        {
+            public Swimlane Band;
+            public PointF Location;
+            public List<GraphicalElement> Elements;
+        }
+
+        private static List<BandContent> bandContents(Pool pool)
+        {
+            return pool.Lanes.Select(l => new BandContent { Band = l, Location = l.GraphicalProperties.Location, Elements = l.GetElements() })
+                .Concat(pool.Milestones.Select(m => new BandContent { Band = m, Location = m.GraphicalProperties.Location, Elements = m.GetElements() })).ToList();
+        }
+
+        /// <summary>
+        /// Stacks a pool's lanes from its top and its milestones from the end of its name band,
+        /// each band as long as the pool, and fits the pool around them; the shapes in a band
+        /// (contents, taken before the change) move with it. After a resize of the pool itself
+        /// (poolResized), the last lane and milestone take up the difference.
+        /// </summary>
+        private static void layOutBands(Pool pool, bool poolResized, List<BandContent> contents)
         {
             GraphicalProperties poolProperties = pool.GraphicalProperties;
             const float nameBand = 50;
@@ -742,6 +764,15 @@ namespace PrireNor.PM.BusinessLogic
                 foreach (Lane lane in pool.Lanes)
                 {
                     lane.GraphicalProperties.Width = x - nameBand;
+                }
+            }
+            foreach (BandContent content in contents.Where(c => pool.Lanes.Contains(c.Band as Lane) || pool.Milestones.Contains(c.Band as Milestone)))
+            {
+                float dx = content.Band is Milestone ? content.Band.GraphicalProperties.X - content.Location.X : 0;
+                float dy = content.Band is Lane ? content.Band.GraphicalProperties.Y - content.Location.Y : 0;
+                foreach (GraphicalElement element in content.Elements.Where(e => dx != 0 || dy != 0))
+                {
+                    element.GraphicalProperties.Location = new PointF(element.GraphicalProperties.X + dx, element.GraphicalProperties.Y + dy);
                 }
             }
         }
