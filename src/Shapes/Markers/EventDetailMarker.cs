@@ -145,7 +145,7 @@ namespace PrireNor.PM.UI.Shapes.Markers
                                 case EventDetailType.Link:
                                     // A link with no outgoing connectors is the sending end of the
                                     // link, so it is drawn filled.
-                                    if (this.eventShape.GetOutConnectors(ConnectingObjectType.None).Count == 0)
+                                    if (this.eventShape.OutConnectors.Count == 0)
                                         return true;
 
                                     break;
