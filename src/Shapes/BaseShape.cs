@@ -139,7 +139,7 @@ namespace PrireNor.PM.UI.Shapes
                     X = this.X,
                     Y = this.Y,
                     BorderColor = this.BorderColor,
-                    BackgroundColor = this.GradientColor
+                    BackgroundColor = this.BackColor
                 };
             }
         }
@@ -461,7 +461,7 @@ namespace PrireNor.PM.UI.Shapes
             this.X = BpmnElement.GraphicalProperties.X;
             this.Y = BpmnElement.GraphicalProperties.Y;
             this.BorderColor = BpmnElement.GraphicalProperties.BorderColor;
-            this.GradientColor = BpmnElement.GraphicalProperties.BackgroundColor;
+            this.BackColor = BpmnElement.GraphicalProperties.BackgroundColor;
             this.Size = BpmnElement.GraphicalProperties.Size;
             this.Opacity = 150;
             this.Clip = false;
