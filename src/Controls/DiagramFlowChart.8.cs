@@ -190,12 +190,10 @@ namespace PrireNor.PM.UI.Controls
                 {
                   try
                   {
-                    System.Diagnostics.Process newProcess = new System.Diagnostics.Process();
-                    // The file name is the document itself, so it opens with the program the shell
-                    // links to its type.
-                    newProcess.StartInfo.FileName = filePath;
-                    newProcess.StartInfo.WindowStyle = ProcessWindowStyle.Normal;
-                    bool resultStart = newProcess.Start();
+                    // The document opens with the program the shell links to its type. Under Mono
+                    // on Unix a shell start of a document fails, so it goes through OS.OpenUrl,
+                    // which hands it to xdg-open there (and to the shell on Windows).
+                    PrireNor.PM.Util.OS.OpenUrl(filePath);
                   }
                   catch (Exception ex)
                   {

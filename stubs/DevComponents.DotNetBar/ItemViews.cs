@@ -106,8 +106,12 @@ namespace DevComponents.DotNetBar
 
         private static void AttachTooltip(Control view, BaseItem item, IItemHost host)
         {
+            // After a press the tooltip stays away until the mouse leaves the item: a dialog the
+            // click opens would otherwise get the tooltip shown over the item until it closes.
+            bool pressed = false;
             view.MouseHover += (s, e) =>
             {
+                if (pressed) return;
                 Rectangle screen = view.RectangleToScreen(view.ClientRectangle);
                 if (item.SuperTooltip != null)
                 {
@@ -118,8 +122,8 @@ namespace DevComponents.DotNetBar
                     TooltipPopup.ShowAt(item.Text, item.Tooltip, new Point(screen.Left, screen.Bottom + 2), null);
                 }
             };
-            view.MouseLeave += (s, e) => TooltipPopup.HideAll();
-            view.MouseDown += (s, e) => TooltipPopup.HideAll();
+            view.MouseLeave += (s, e) => { pressed = false; TooltipPopup.HideAll(); };
+            view.MouseDown += (s, e) => { pressed = true; TooltipPopup.HideAll(); };
             view.MouseUp += (s, e) =>
             {
                 if (e.Button == MouseButtons.Right)
