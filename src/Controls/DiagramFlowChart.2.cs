@@ -131,7 +131,10 @@ namespace PrireNor.PM.UI.Controls
                 // Adds 50 pixels below the diagram so the logo has room under the content.
                 rectDimension.Height += 50;
 
-                Image margenAndDiagramImage = new Bitmap(rectDimension.Width, rectDimension.Height);
+                Bitmap margenAndDiagramImage = new Bitmap(rectDimension.Width, rectDimension.Height);
+                // A new bitmap has no resolution under Mono (the screen's on Windows); it takes
+                // the exported picture's, which the logo is matched to below.
+                margenAndDiagramImage.SetResolution(diagramImage.HorizontalResolution, diagramImage.VerticalResolution);
                 Graphics gmenv = Graphics.FromImage(margenAndDiagramImage);
                 // Drawing at the negated origin moves the bounds corner to (0, 0). With the
                 // example above, the full image is drawn at (-80, -60), and the result is 440 by

@@ -40,7 +40,7 @@ namespace PrireNor.PM.UI.Controls.VisioStenciManager
         /// </summary>
         public ChooseStencil()
         {
-            this.Size = new Size(420, 380);
+            this.Size = new Size(540, 380);
 
             this.stencilLabel = new Label();
             this.stencilLabel.Text = "Stencil:";
@@ -51,13 +51,13 @@ namespace PrireNor.PM.UI.Controls.VisioStenciManager
             this.stencilCombo.Name = "stencilCombo";
             this.stencilCombo.DropDownStyle = ComboBoxStyle.DropDownList;
             this.stencilCombo.Location = new Point(70, 2);
-            this.stencilCombo.Width = 350;
+            this.stencilCombo.Width = 470;
             this.stencilCombo.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             this.stencilCombo.SelectedIndexChanged += new EventHandler(onStencilChanged);
 
             this.messageLabel = new Label();
             this.messageLabel.Location = new Point(0, 32);
-            this.messageLabel.Size = new Size(420, 20);
+            this.messageLabel.Size = new Size(540, 20);
             this.messageLabel.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             this.messageLabel.Text = ExportMessage;
 
@@ -72,7 +72,7 @@ namespace PrireNor.PM.UI.Controls.VisioStenciManager
             this.mappingGrid = new DataGridView();
             this.mappingGrid.Name = "mappingGrid";
             this.mappingGrid.Location = new Point(0, 56);
-            this.mappingGrid.Size = new Size(420, 324);
+            this.mappingGrid.Size = new Size(540, 324);
             this.mappingGrid.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             this.mappingGrid.AllowUserToAddRows = false;
             this.mappingGrid.AllowUserToDeleteRows = false;
