@@ -23,6 +23,7 @@ namespace PrireNor.PM.UI
     {
         //Local variables
         private static Mutex applicationMutex;
+        private static FileStream applicationLock;
 
         /// <summary>
         /// Main
@@ -103,8 +104,8 @@ namespace PrireNor.PM.UI
                 // A zero timeout makes this a non-blocking test. It succeeds when this thread
                 // already owns the mutex, which is always true after a fresh create with
                 // initiallyOwned, because mutex ownership is re-entrant. It fails only when
-                // another process holds the name.
-                if (applicationMutex.WaitOne(0, false))
+                // another process holds the name (under Mono: the lock file, see CreateMutex).
+                if (applicationMutex.WaitOne(0, false) && LockInstanceFile())
                 {
                     // This literal is the running version sent to the server. The dialog shows the
                     // same value, and both places must change together.
@@ -191,6 +192,8 @@ namespace PrireNor.PM.UI
                     // Close disposes the handle after the release, so this process no longer keeps
                     // the name alive.
                     applicationMutex.Close();
+                    if (applicationLock != null)
+                        applicationLock.Close();
                 }
                 else //If the mutex isn't created then there is one instance running and the application cannot be loaded. The current instance is closed.
                     runApplication = false;
@@ -354,6 +357,28 @@ namespace PrireNor.PM.UI
                 // holds the mutex. The "Local\" prefix scopes the name to the current session. The
                 // name is the assembly GUID followed by "1".
                 applicationMutex = new Mutex(true, @"Local\" + assemblyID + "1");
+                // Mono keeps a named mutex inside its own process, so there a lock on a file of the
+                // same name guards between processes instead.
+                if (Type.GetType("Mono.Runtime") != null)
+                    applicationLock = new FileStream(Path.Combine(Path.GetTempPath(), assemblyID + "1.lock"), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+            }
+        }
+
+        /// <summary>
+        /// Takes the lock file that stands for the mutex under Mono. False when another process holds it.
+        /// </summary>
+        private static bool LockInstanceFile()
+        {
+            if (applicationLock == null)
+                return true;
+            try
+            {
+                applicationLock.Lock(0, 1);
+                return true;
+            }
+            catch (IOException)
+            {
+                return false;
             }
         }
 
