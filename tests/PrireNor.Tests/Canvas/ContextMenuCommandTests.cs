@@ -103,6 +103,28 @@ namespace PrireNor.Tests.Canvas
         }
 
         [Fact]
+        public void EmbeddedSubProcessIsRefactoredIntoAReusableProcess()
+        {
+            using (ModelerHost host = ModelerHost.Start())
+            {
+                ProcessOnCanvas process = ProcessOnCanvas.Draw(host);
+                SubProcessShape sub = (SubProcessShape)process.Add(new EmbeddedSubProcess(), 200, 200);
+                DiagramFlowChart main = process.Diagram;
+                process.ContextCommand(sub, "EditSubProcess");
+                process.Add(new Task(), 50, 50);
+                process.Show(main);
+                int diagrams = process.Diagram.Project.Diagrams.Count;
+                host.Answer = form => DialogResult.Yes;
+
+                process.ContextCommand(sub, "SubProcessReusable");
+
+                ReusableSubProcess reusable = Assert.IsType<ReusableSubProcess>(main[sub.BpmnElement.Id].BpmnElement);
+                Assert.Equal(diagrams + 1, main.Project.Diagrams.Count);
+                Assert.NotNull(reusable.DiagramRef);
+            }
+        }
+
+        [Fact]
         public void TransactionAndAdHocMarkTheSubProcess()
         {
             using (ModelerHost host = ModelerHost.Start())

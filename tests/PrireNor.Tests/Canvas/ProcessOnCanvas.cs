@@ -52,7 +52,21 @@ namespace PrireNor.Tests.Canvas
             return process;
         }
 
-        /// <summary>Adds one more element of the given kind into the pool.</summary>
+        /// <summary>Selects the tab that shows the diagram (or the sub-process) edited by the given chart.</summary>
+        public void Show(DiagramFlowChart chart)
+        {
+            DevComponents.DotNetBar.TabControl tabs = this.Host.Get<DevComponents.DotNetBar.TabControl>("tcDocuments");
+            foreach (DevComponents.DotNetBar.TabItem tab in tabs.Tabs)
+            {
+                if (tab.AttachedControl == chart)
+                {
+                    tabs.SelectedTab = tab;
+                }
+            }
+            this.Host.Pump(100);
+        }
+
+        /// <summary>Adds one more element of the given kind into the pool, or into the open sub-process.</summary>
         public BaseShape Add(GraphicalElement kind, float x, float y)
         {
             return this.add(shape(kind), x, y, 0, 0, this.Pool);
@@ -77,7 +91,11 @@ namespace PrireNor.Tests.Canvas
             GraphicalElementEventArgs args = new GraphicalElementEventArgs(this.Diagram.EditedDiagram.Id);
             args.ElementType = prototype.BpmnElementType;
             args.GraphicalProperties = properties;
-            if (pool != null)
+            if (this.Diagram.EditedSubProcess != null)
+            {
+                args.SubProcessId = this.Diagram.EditedSubProcess.Id;
+            }
+            else if (pool != null)
             {
                 args.NewContainerId = pool.BpmnElement.Id;
             }
