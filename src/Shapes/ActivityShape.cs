@@ -51,7 +51,11 @@ namespace PrireNor.PM.UI.Shapes
         /// </summary>
         public ActivityShape(ActivityShape prototype)
             : base(prototype)
-        { }
+        {
+            // The markers OnConfigureElement adds, which the base copy does not carry over.
+            this.Markers.Add(this.LoopMarker);
+            this.Markers.Add(this.CompensationMarker);
+        }
         #endregion 
 
         #region Properties

@@ -122,6 +122,10 @@ namespace PrireNor.PM.UI.Shapes
 		/// <param name="prototype"> Instance of type <see cref="ConnectingShape"/> </param>
 		public ConnectingShape(ConnectingShape prototype): base(prototype)
 		{
+			// The copy shares the prototype's element and keeps its type, so it is styled alike.
+			this.bpmnConnectingObject = prototype.bpmnConnectingObject;
+			this.bpmnConnectingObjectType = prototype.bpmnConnectingObjectType;
+
 			// Asign the new label
 			this.Label = new TextLabel(prototype.Label);
 			// The copied label needs its own handler, otherwise TextChanged would never fire for

@@ -38,6 +38,8 @@ namespace PrireNor.PM.UI.Shapes
         public EventShape(EventShape prototype)
             : base(prototype)
         {
+            eventDetailMarker = createEventDetailMarker();
+            this.Markers.Add(eventDetailMarker);
         }
 
         #endregion

@@ -59,6 +59,8 @@ namespace PrireNor.PM.UI.Shapes
 		public GatewayShape(GatewayShape prototype)
 			: base(prototype)
 		{
+			this.Markers.Add(this.GatewayMarker);
+			this.SetUpMarkers();
 		}
 		#endregion
 		#region Shape Members

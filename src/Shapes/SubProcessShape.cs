@@ -70,6 +70,10 @@ namespace PrireNor.PM.UI.Shapes
         public SubProcessShape(SubProcessShape prototype)
             : base(prototype)
         {
+            this.Markers.Add(this.SubProcessMarker);
+            this.Markers.Add(this.AdHocMarker);
+            this.Markers.Add(this.SubProcessTypeMarker);
+            this.SetUpMarkers();
         }
         #endregion
 

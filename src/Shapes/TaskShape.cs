@@ -63,7 +63,10 @@ namespace PrireNor.PM.UI.Shapes
         /// </summary>
         public TaskShape(TaskShape prototype)
             : base(prototype)
-        { }
+        {
+            this.Markers.Add(this.TaskTypeMarker);
+            this.SetUpMarkers();
+        }
         #endregion 
 
         #region Properties
