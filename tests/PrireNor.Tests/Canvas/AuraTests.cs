@@ -1,0 +1,34 @@
+using System.Linq;
+using PrireNor.PM.BPMN;
+using PrireNor.PM.UI.Aura;
+using PrireNor.PM.UI.Shapes;
+using Xunit;
+
+namespace PrireNor.Tests.Canvas
+{
+    [Collection("Preferences")]
+    public class AuraTests
+    {
+        [Fact]
+        public void AnIconDraggedOffTheAuraAddsAConnectedElement()
+        {
+            using (CanvasProcess p = CanvasProcess.Draw())
+            {
+                p.Click(p.Check.Center.X, p.Check.Center.Y);
+                p.Invoke("OnElementEnter", p.Check);
+                Assert.True(p.Chart.Aura.ShowIcons);
+                AuraIcon taskIcon = p.Chart.Aura.Icons.First(i => i.GetType().Name == "BpmnElementAuraIcon");
+                GraphicalElementDescriptor type = (GraphicalElementDescriptor)taskIcon.GetType().GetProperty("BpmnElementType").GetValue(taskIcon, null);
+
+                // What OnAuraIconMouseDown hands to DoDragDrop, dropped in the Warehouse lane.
+                PrireNor.PM.UI.Controls.DiagramFlowChart.DraggingFromAura = true;
+                BaseShape added = p.DropElement(ShapeFactory.Default.Create(type), 280, 300);
+
+                Assert.IsType<Task>(added.BpmnElement);
+                SequenceFlow flow = p.Process.OfType<SequenceFlow>().Single();
+                Assert.Same(p.Check.BpmnElement, flow.SourceRef);
+                Assert.Same(added.BpmnElement, flow.TargetRef);
+            }
+        }
+    }
+}
