@@ -132,9 +132,11 @@ namespace PrireNor.PM.UI.Controls
                 rectDimension.Height += 50;
 
                 Bitmap margenAndDiagramImage = new Bitmap(rectDimension.Width, rectDimension.Height);
-                // A new bitmap has no resolution under Mono (the screen's on Windows); it takes
-                // the exported picture's, which the logo is matched to below.
-                margenAndDiagramImage.SetResolution(diagramImage.HorizontalResolution, diagramImage.VerticalResolution);
+                // A new bitmap has no resolution under Mono (the screen's, 96 dpi, on Windows); it
+                // takes the exported picture's, or 96 where that has none (a BMP read back), and
+                // the logo is matched to it below.
+                float dpi = diagramImage.HorizontalResolution > 0 ? diagramImage.HorizontalResolution : 96;
+                margenAndDiagramImage.SetResolution(dpi, dpi);
                 Graphics gmenv = Graphics.FromImage(margenAndDiagramImage);
                 // Drawing at the negated origin moves the bounds corner to (0, 0). With the
                 // example above, the full image is drawn at (-80, -60), and the result is 440 by
