@@ -2,7 +2,6 @@
 
 using System;
 using System.Drawing;
-using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
@@ -64,30 +63,29 @@ namespace AlphaFormTransformer
             Bitmap image = this.BackgroundImage == null ? null : new Bitmap(this.BackgroundImage);
             try
             {
-                using (GraphicsPath shape = new GraphicsPath())
+                // A region made of rectangles: a region made from a path of the same rectangles
+                // takes seconds under libgdiplus.
+                Region shape = new Region(Rectangle.Empty);
+                bool transparent = image != null && AddOpaqueRuns(image, shape);
+                foreach (Control child in this.Controls)
                 {
-                    bool transparent = image != null && AddOpaqueRuns(image, shape);
-                    foreach (Control child in this.Controls)
+                    AlphaFormMarker marker = child as AlphaFormMarker;
+                    if (marker != null)
                     {
-                        AlphaFormMarker marker = child as AlphaFormMarker;
-                        if (marker != null)
-                        {
-                            shape.AddRectangle(marker.FillBounds);
-                            marker.Visible = false;
-                        }
+                        shape.Union(marker.FillBounds);
+                        marker.Visible = false;
                     }
+                }
 
-                    if (transparent)
-                    {
-                        shape.FillMode = FillMode.Winding;
-                        Point offset = form.PointToClient(this.PointToScreen(Point.Empty));
-                        using (Matrix move = new Matrix())
-                        {
-                            move.Translate(offset.X, offset.Y);
-                            shape.Transform(move);
-                        }
-                        form.Region = new Region(shape);
-                    }
+                if (transparent)
+                {
+                    Point offset = form.PointToClient(this.PointToScreen(Point.Empty));
+                    shape.Translate(offset.X, offset.Y);
+                    form.Region = shape;
+                }
+                else
+                {
+                    shape.Dispose();
                 }
             }
             finally
@@ -101,10 +99,10 @@ namespace AlphaFormTransformer
         }
 
         /// <summary>
-        /// Adds to the path one rectangle per horizontal run of pixels with alpha above zero.
+        /// Adds to the region one rectangle per horizontal run of pixels with alpha above zero.
         /// Returns whether the image has any fully transparent pixel.
         /// </summary>
-        private static bool AddOpaqueRuns(Bitmap image, GraphicsPath shape)
+        private static bool AddOpaqueRuns(Bitmap image, Region shape)
         {
             Rectangle all = new Rectangle(0, 0, image.Width, image.Height);
             BitmapData data = image.LockBits(all, ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
@@ -129,7 +127,7 @@ namespace AlphaFormTransformer
                         }
                         else if (!opaque && start >= 0)
                         {
-                            shape.AddRectangle(new Rectangle(start, y, x - start, 1));
+                            shape.Union(new Rectangle(start, y, x - start, 1));
                             start = -1;
                         }
                     }
