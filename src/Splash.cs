@@ -23,6 +23,9 @@ namespace PrireNor.PM.UI
         private void timer1_Tick(object sender, EventArgs e)
         {
             this.timer1.Stop();
+            // Under Mono a form does not close while a modal dialog (the registration prompt at
+            // the first start) runs; hidden, the top-most splash no longer covers that dialog.
+            this.Hide();
             this.Close();
         }
     }
