@@ -692,7 +692,8 @@ namespace PrireNor.PM.UI.Controls
                 IDataObject obj = Clipboard.GetDataObject();
                 // The list of elements is stored under the full type name of
                 // List<GraphicalElement>, so only data written by WriteToClipBoard is recognised.
-                return obj.GetDataPresent(format.Name);
+                // Under Mono an empty clipboard gives no data object at all.
+                return obj != null && obj.GetDataPresent(format.Name);
             }
         }
 
