@@ -25,9 +25,7 @@ namespace PrireNor.PM.UI.Controls
             HashSet<Object> seen = new HashSet<Object>();
             foreach (Pool pool in diagram.Pools)
             {
-                // The main pool of a diagram is not drawn; it only holds the diagram's process.
-                if (!pool.MainPool)
-                    add(pool, result, seen);
+                add(pool, result, seen);
                 foreach (Lane lane in pool.Lanes)
                     add(lane, result, seen);
                 foreach (Milestone milestone in pool.Milestones)
