@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using PrireNor.PM.BPMN;
@@ -11,8 +12,8 @@ namespace PrireNor.Tests.Files
 {
     /// <summary>
     /// Answers the file dialogs of the main window as a user would. Under Mono a file or folder
-    /// dialog runs as a modal form whose "owner" is the dialog: the path is typed in its file-name
-    /// box and its Open/Save (or OK) button clicked.
+    /// dialog runs as a modal form whose "owner" is the dialog: it is taken to the file's folder,
+    /// the name typed in its file-name box and its Open/Save (or OK) button clicked.
     /// </summary>
     internal static class FileDialogs
     {
@@ -30,7 +31,12 @@ namespace PrireNor.Tests.Files
                 object owner = ownerField != null ? ownerField.GetValue(form) : null;
                 if (owner is FileDialog)
                 {
-                    field<ComboBox>(owner, typeof(FileDialog), "fileNameComboBox").Text = path;
+                    // The user goes to the folder first: Mono's dialog may open on a virtual
+                    // folder (Desktop://, kept in ~/.mono/mwf_config), where a typed full path hangs.
+                    object view = typeof(FileDialog).GetField("mwfFileView", Any).GetValue(owner);
+                    view.GetType().GetMethod("ChangeDirectory", Any, null, new[] { typeof(object), typeof(string) }, null)
+                        .Invoke(view, new object[] { null, Path.GetDirectoryName(path) });
+                    field<ComboBox>(owner, typeof(FileDialog), "fileNameComboBox").Text = Path.GetFileName(path);
                     field<Button>(owner, typeof(FileDialog), "openSaveButton").PerformClick();
                     return null;
                 }

@@ -149,5 +149,22 @@ namespace PrireNor.Tests.Files
                 Assert.True(File.Exists(path));
             }
         }
+
+        [Fact]
+        public void OpeningAFileOfAnOlderFormatStartsANewProject()
+        {
+            string path = Path.Combine(folder, "Old.prn");
+            File.WriteAllText(path, "PrireNor Project 0\nold content");
+            using (ModelerHost host = ModelerHost.Start(() => PreferencesData.AddRecentProject(path)))
+            {
+                Project before = project(host);
+                host.Click("btnRecentProject1");
+
+                // The old-version message offers the download page (Yes/No), answered No.
+                Assert.Equal("PrireNor Modeler: Yes No", host.Dialogs[host.Dialogs.Count - 1]);
+                Assert.NotSame(before, project(host));
+                Assert.Null(project(host).Path);
+            }
+        }
     }
 }
