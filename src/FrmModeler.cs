@@ -758,8 +758,9 @@ namespace PrireNor.PM.UI
                         flowChart.SetRender(oldRender);
 
                         // Opens the saved image with the program the shell associates with its
-                        // extension.
-                        System.Diagnostics.Process.Start(dialog.FileName);
+                        // extension (xdg-open under Mono on Unix, where Process.Start of a
+                        // document fails).
+                        PrireNor.PM.Util.OS.OpenUrl(dialog.FileName);
                     }
                     catch (Exception e)
                     {

@@ -111,7 +111,9 @@ namespace PrireNor.PM.UI.Shapes
 
             this.AllowScale = true;
             this.KeepAspect = false;
-            this.BorderWidth = 1f;
+            // No border width, so the base draws no box around the rectangle path: only the
+            // bracket that Render adds is seen, whatever border colour the shape is given.
+            this.BorderWidth = 0f;
             this.BorderStyle = DashStyle.Solid;
 
             // This reads through the overridden BpmnElement, so it is null until an Annotation has
@@ -161,7 +163,7 @@ namespace PrireNor.PM.UI.Shapes
             bracketPath.AddLine(0, 0, 0, (int)this.Height);
             bracketPath.CloseFigure();
 
-            using (Pen p = new Pen(Color.FromArgb(102, 102, 102), this.BorderWidth))
+            using (Pen p = new Pen(Color.FromArgb(102, 102, 102), 1f))
             {
                 graphics.DrawPath(p, bracketPath);
             }
