@@ -45,6 +45,9 @@ namespace PrireNor.PM.UI.Shapes
         public ActivityShape(SerializationInfo info, StreamingContext context)
             : base(info, context)
         {
+            // The markers are not serialized: the ones OnConfigureElement adds are added again.
+            this.Markers.Add(this.LoopMarker);
+            this.Markers.Add(this.CompensationMarker);
         }
         /// <summary>
         /// Copy constructor for ActivityShape

@@ -57,6 +57,8 @@ namespace PrireNor.PM.UI.Shapes
         {
             // Getting the serialization value for the BPMN element
             this.bpmnElement = (BPMN.Task)info.GetValue("BpmnElement", typeof(BPMN.Task));
+            this.Markers.Add(this.TaskTypeMarker);
+            this.SetUpMarkers();
         }
         /// <summary>
         /// Copy constructor for TaskShape

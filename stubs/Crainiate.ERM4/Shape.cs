@@ -318,7 +318,7 @@ namespace Crainiate.ERM4
     /// A selectable solid element with size rules and ports; moving it re-routes the lines docked to it.
     /// </summary>
     [Serializable]
-    public class Shape : SolidElement, ISelectable, ILabelContainer
+    public class Shape : SolidElement, ISelectable, ILabelContainer, IDeserializationCallback
     {
         #region Fields
         private SizeF minimumSize = new SizeF(0, 0);
@@ -362,11 +362,26 @@ namespace Crainiate.ERM4
             allowScale = info.GetBoolean("Shape.AllowScale");
             KeepAspect = info.GetBoolean("Shape.KeepAspect");
             AllowMove = info.GetBoolean("Shape.AllowMove");
-            string[] keys = (string[])info.GetValue("Shape.PortKeys", typeof(string[]));
-            Port[] values = (Port[])info.GetValue("Shape.Ports", typeof(Port[]));
-            for (int i = 0; i < keys.Length; i++)
+            // The ports refer back to the shape, so the formatter fills them in only after this
+            // constructor: they are added in OnDeserialization.
+            pendingPortKeys = (string[])info.GetValue("Shape.PortKeys", typeof(string[]));
+            pendingPorts = (Port[])info.GetValue("Shape.Ports", typeof(Port[]));
+        }
+
+        [NonSerialized] private string[] pendingPortKeys;
+        [NonSerialized] private Port[] pendingPorts;
+
+        /// <summary>Adds the ports read by the deserialization constructor, now complete.</summary>
+        public virtual void OnDeserialization(object sender)
+        {
+            if (pendingPorts != null)
             {
-                ports.Add(keys[i], values[i]);
+                for (int i = 0; i < pendingPortKeys.Length; i++)
+                {
+                    ports.Add(pendingPortKeys[i], pendingPorts[i]);
+                }
+                pendingPorts = null;
+                pendingPortKeys = null;
             }
         }
         #endregion
@@ -635,11 +650,25 @@ namespace Crainiate.ERM4
         protected ComplexShape(SerializationInfo info, StreamingContext context)
             : base(info, context)
         {
-            string[] keys = (string[])info.GetValue("Complex.ChildKeys", typeof(string[]));
-            Element[] values = (Element[])info.GetValue("Complex.Children", typeof(Element[]));
-            for (int i = 0; i < keys.Length; i++)
+            pendingChildKeys = (string[])info.GetValue("Complex.ChildKeys", typeof(string[]));
+            pendingChildren = (Element[])info.GetValue("Complex.Children", typeof(Element[]));
+        }
+
+        [NonSerialized] private string[] pendingChildKeys;
+        [NonSerialized] private Element[] pendingChildren;
+
+        /// <summary>Adds the ports and the children read by the deserialization constructor.</summary>
+        public override void OnDeserialization(object sender)
+        {
+            base.OnDeserialization(sender);
+            if (pendingChildren != null)
             {
-                children.Add(keys[i], values[i]);
+                for (int i = 0; i < pendingChildKeys.Length; i++)
+                {
+                    children.Add(pendingChildKeys[i], pendingChildren[i]);
+                }
+                pendingChildren = null;
+                pendingChildKeys = null;
             }
         }
 
