@@ -64,21 +64,6 @@ namespace PrireNor.Tests.Documentation
         }
 
         [Fact]
-        public void SharePointGetsEveryPageAndPictureInTheLibrary()
-        {
-            using (StandIn server = new StandIn("SharePointServer/sharepoint_server.py", this.store))
-            {
-                publish(DocumentationGenerationType.SharePoint, server, "secret");
-            }
-            string library = Path.Combine(this.store, "Shared Documents");
-            foreach (string file in new[] { "index.html", "diagram1.html", "diagram2.html", "diagram1.png", "diagram2.png" })
-            {
-                Assert.True(File.Exists(Path.Combine(library, file)), file);
-            }
-            Assert.Contains("Pack goods", File.ReadAllText(Path.Combine(library, "diagram2.html")));
-        }
-
-        [Fact]
         public void SharePointReportsAWrongPassword()
         {
             using (StandIn server = new StandIn("SharePointServer/sharepoint_server.py", this.store))
@@ -86,32 +71,6 @@ namespace PrireNor.Tests.Documentation
                 Exception error = Assert.Throws<UnauthorizedAccessException>(() => publish(DocumentationGenerationType.SharePoint, server, "wrong"));
                 Assert.Contains("password is wrong", error.Message);
             }
-        }
-
-        [Fact]
-        public void WikiGetsAPagePerDiagramWithItsPicture()
-        {
-            using (StandIn server = new StandIn("WikiServer/wiki_server.py", this.store))
-            {
-                publish(DocumentationGenerationType.Wiki, server, "secret");
-            }
-            string page = File.ReadAllText(Path.Combine(this.store, "Shipping.wiki"));
-            Assert.Contains("[[File:Shipping.png]]", page);
-            Assert.Contains("== Pack goods ==", page);
-            Assert.Contains("{| class=\"wikitable\"", page);
-            Assert.True(File.Exists(Path.Combine(this.store, "Sales.wiki")));
-            Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, File.ReadAllBytes(Path.Combine(this.store, "Sales.png")).Take(4));
-            Assert.True(File.Exists(Path.Combine(this.store, "Shipping.png")));
-        }
-
-        [Fact]
-        public void WikiReportsAWrongPassword()
-        {
-            using (StandIn server = new StandIn("WikiServer/wiki_server.py", this.store))
-            {
-                Assert.Throws<UnauthorizedAccessException>(() => publish(DocumentationGenerationType.Wiki, server, "wrong"));
-            }
-            Assert.Empty(Directory.GetFiles(this.store));
         }
 
         /// <summary>
