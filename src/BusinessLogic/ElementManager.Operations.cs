@@ -807,6 +807,18 @@ namespace PrireNor.PM.BusinessLogic
             ReusableSubProcess reusable = element as ReusableSubProcess;
             ReferenceTask referenceTask = element as ReferenceTask;
             ReferenceSubProcess referenceSubProcess = element as ReferenceSubProcess;
+            // The canvas copies each element on its own, so a flow's ends and an attached
+            // event's activity are copies of their own: they are joined to the pasted elements
+            // by id.
+            if (connector != null)
+            {
+                connector.SourceRef = copyOf(connector.SourceRef, pasted);
+                connector.TargetRef = copyOf(connector.TargetRef, pasted);
+            }
+            if (attached != null && attached.Target != null)
+            {
+                attached.Target = copyOf(attached.Target, pasted) as Activity;
+            }
             if (connector != null && !pasted.Contains(connector.SourceRef ?? connector))
             {
                 connector.SourceRef = null;
@@ -834,6 +846,14 @@ namespace PrireNor.PM.BusinessLogic
             {
                 referenceSubProcess.SubProcessRef = state.Find(referenceSubProcess.SubProcessRef.Id) as SubProcess;
             }
+        }
+
+        /// <summary>
+        /// The pasted element with the same id as the given one, else the given one.
+        /// </summary>
+        private static GraphicalElement copyOf(GraphicalElement element, HashSet<GraphicalElement> pasted)
+        {
+            return element == null ? null : pasted.FirstOrDefault(e => e.Id.Equals(element.Id)) ?? element;
         }
 
         /// <summary>

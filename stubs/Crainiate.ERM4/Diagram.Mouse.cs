@@ -578,7 +578,7 @@ namespace Crainiate.ERM4
             {
                 element.UpdateElement = null;
             }
-            if (mouseAction == MouseAction.Origin && actionDragged)
+            if (actionDragged)
             {
                 RenderDesign.Highlights = new RenderList();
             }
