@@ -77,6 +77,8 @@ namespace Crainiate.ERM4
                 // click inside it reaches the diagram: a rubber band, or a pool or lane label.
                 Shape shape = element as Shape;
                 bool hit = shape != null && !shape.DrawBackground ? shape.OutlineContains(p) : element.Contains(p);
+                // A selected shape is hit on its resize handles too, which stand half outside it.
+                hit |= shape != null && shape.Selected && IsResize(shape.Handle(p).Type);
                 if ((lineBodies || !(element is Line)) && hit)
                 {
                     return element;
