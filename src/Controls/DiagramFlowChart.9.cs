@@ -476,11 +476,10 @@ namespace PrireNor.PM.UI.Controls
                     }
                     else
                     {
-                        // The free end sits 100 to the right of and 150 below the start port,
-                        // offset from the shape origin.
+                        // The free end sits 100 to the right of and 150 below the start port.
                         connectorAttach.End.Location = new PointF(
-                            shape.X + connectorAttach.Start.Location.X + 100.0f,
-                            shape.Y + connectorAttach.Start.Location.Y + 150.0f
+                            connectorAttach.Start.Location.X + 100.0f,
+                            connectorAttach.Start.Location.Y + 150.0f
                             );
                     }
 
