@@ -9,6 +9,29 @@ namespace PrireNor.PM.BPMN
     [Serializable]
     public abstract class Swimlane : GraphicalElement
     {
+        /// <summary>
+        /// Gets the pool's shapes (not connecting objects) whose centre lies in this band of the
+        /// pool, along the axis that position and size read (Y and Height for a lane, X and Width
+        /// for a milestone).
+        /// </summary>
+        protected List<GraphicalElement> GetElementsInBand(Pool pool, Func<GraphicalProperties, float> position, Func<GraphicalProperties, float> size)
+        {
+            List<GraphicalElement> elements = new List<GraphicalElement>();
+            if (pool != null && pool.ProcessRef != null)
+            {
+                float start = position(pool.GraphicalProperties) + position(this.GraphicalProperties);
+                float end = start + size(this.GraphicalProperties);
+                foreach (GraphicalElement element in pool.ProcessRef.GraphicalElements)
+                {
+                    float centre = position(element.GraphicalProperties) + size(element.GraphicalProperties) / 2;
+                    if (!(element is ConnectingObject) && centre >= start && centre < end)
+                    {
+                        elements.Add(element);
+                    }
+                }
+            }
+            return elements;
+        }
     }
 
     /// <summary>
@@ -77,21 +100,7 @@ namespace PrireNor.PM.BPMN
         /// </summary>
         public List<GraphicalElement> GetElements()
         {
-            List<GraphicalElement> elements = new List<GraphicalElement>();
-            if (this.parentPool != null && this.parentPool.ProcessRef != null)
-            {
-                float top = this.parentPool.GraphicalProperties.Y + this.GraphicalProperties.Y;
-                float bottom = top + this.GraphicalProperties.Height;
-                foreach (GraphicalElement element in this.parentPool.ProcessRef.GraphicalElements)
-                {
-                    float centre = element.GraphicalProperties.Y + element.GraphicalProperties.Height / 2;
-                    if (!(element is ConnectingObject) && centre >= top && centre < bottom)
-                    {
-                        elements.Add(element);
-                    }
-                }
-            }
-            return elements;
+            return GetElementsInBand(this.parentPool, p => p.Y, p => p.Height);
         }
     }
 
@@ -116,21 +125,7 @@ namespace PrireNor.PM.BPMN
         /// </summary>
         public List<GraphicalElement> GetElements()
         {
-            List<GraphicalElement> elements = new List<GraphicalElement>();
-            if (this.parentPool != null && this.parentPool.ProcessRef != null)
-            {
-                float left = this.parentPool.GraphicalProperties.X + this.GraphicalProperties.X;
-                float right = left + this.GraphicalProperties.Width;
-                foreach (GraphicalElement element in this.parentPool.ProcessRef.GraphicalElements)
-                {
-                    float centre = element.GraphicalProperties.X + element.GraphicalProperties.Width / 2;
-                    if (!(element is ConnectingObject) && centre >= left && centre < right)
-                    {
-                        elements.Add(element);
-                    }
-                }
-            }
-            return elements;
+            return GetElementsInBand(this.parentPool, p => p.X, p => p.Width);
         }
     }
 }
