@@ -1,20 +1,13 @@
 using System;
 using System.Collections;
-using System.Diagnostics;
 using System.Drawing;
 using System.IO;
-using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Runtime.CompilerServices;
-using System.Threading;
 
 using PrireNor.PM.BPMN;
 using PrireNor.PM.BusinessEntities;
 using PrireNor.PM.Documentation.Generation;
+using PrireNor.Tests.Publishing;
 using Xunit;
-
-using Process = System.Diagnostics.Process;
 
 namespace PrireNor.Tests.Documentation
 {
@@ -53,7 +46,7 @@ namespace PrireNor.Tests.Documentation
             this.images.Add(diagram.Id.ToString(), image);
         }
 
-        private void publish(DocumentationGenerationType type, StandIn server, string password)
+        private void publish(DocumentationGenerationType type, ServerStandIn server, string password)
         {
             DocumentationGenerator generator = new DocumentationGeneratorFactory().createDocumentationGenerator(type, null);
             generator.Server = server.Address;
@@ -66,54 +59,10 @@ namespace PrireNor.Tests.Documentation
         [Fact]
         public void SharePointReportsAWrongPassword()
         {
-            using (StandIn server = new StandIn("SharePointServer/sharepoint_server.py", this.store))
+            using (ServerStandIn server = new ServerStandIn("SharePointServer/sharepoint_server.py", this.store))
             {
                 Exception error = Assert.Throws<UnauthorizedAccessException>(() => publish(DocumentationGenerationType.SharePoint, server, "wrong"));
                 Assert.Contains("password is wrong", error.Message);
-            }
-        }
-
-        /// <summary>
-        /// Runs a server stand-in (user ana, password secret) on a free port until disposed.
-        /// </summary>
-        private sealed class StandIn : IDisposable
-        {
-            private readonly Process process;
-
-            public StandIn(string script, string store)
-            {
-                TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-                listener.Start();
-                int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-                listener.Stop();
-                this.Address = "http://127.0.0.1:" + port;
-
-                ProcessStartInfo start = new ProcessStartInfo("python3", string.Format("\"{0}\" --user ana --password secret --port {1} --store \"{2}\"", scriptPath(script), port, store));
-                start.UseShellExecute = false;
-                start.RedirectStandardOutput = true;
-                this.process = Process.Start(start);
-                ManualResetEventSlim listening = new ManualResetEventSlim();
-                this.process.OutputDataReceived += delegate { listening.Set(); };
-                this.process.BeginOutputReadLine();
-                if (!listening.Wait(10000))
-                {
-                    this.process.Kill();
-                    throw new TimeoutException("The stand-in did not start: " + script);
-                }
-            }
-
-            public string Address { get; private set; }
-
-            public void Dispose()
-            {
-                this.process.Kill();
-                this.process.WaitForExit();
-                this.process.Dispose();
-            }
-
-            private static string scriptPath(string script, [CallerFilePath] string thisFile = "")
-            {
-                return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(thisFile), "..", "..", "..", "stubs", script));
             }
         }
     }
