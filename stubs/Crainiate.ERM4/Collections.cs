@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Runtime.Serialization;
 
 namespace Crainiate.ERM4
 {
@@ -99,6 +100,26 @@ namespace Crainiate.ERM4
         public ICollection Values
         {
             get { return items.ToArray(); }
+        }
+
+        /// <summary>Writes the keys and the elements, as an array of T, under the two names.</summary>
+        internal void AddTo<T>(SerializationInfo info, string keysName, string valuesName) where T : Element
+        {
+            string[] keys = new string[items.Count];
+            T[] values = new T[items.Count];
+            Keys.CopyTo(keys, 0);
+            Values.CopyTo(values, 0);
+            info.AddValue(keysName, keys);
+            info.AddValue(valuesName, values);
+        }
+
+        /// <summary>Adds the elements read back by serialization under their keys (none when null).</summary>
+        internal void AddAll(string[] keys, Element[] values)
+        {
+            for (int i = 0; values != null && i < values.Length; i++)
+            {
+                Add(keys[i], values[i]);
+            }
         }
 
         /// <summary>The keys, in order (a snapshot).</summary>

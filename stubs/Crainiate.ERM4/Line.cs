@@ -72,12 +72,7 @@ namespace Crainiate.ERM4
             Jump = info.GetBoolean("Line.Jump");
             Rounded = info.GetBoolean("Line.Rounded");
             Label = (TextLabel)info.GetValue("Line.Label", typeof(TextLabel));
-            string[] keys = (string[])info.GetValue("Line.PortKeys", typeof(string[]));
-            Port[] values = (Port[])info.GetValue("Line.Ports", typeof(Port[]));
-            for (int i = 0; i < keys.Length; i++)
-            {
-                ports.Add(keys[i], values[i]);
-            }
+            ports.AddAll((string[])info.GetValue("Line.PortKeys", typeof(string[])), (Port[])info.GetValue("Line.Ports", typeof(Port[])));
         }
         #endregion
 
@@ -409,12 +404,7 @@ namespace Crainiate.ERM4
             info.AddValue("Line.Jump", Jump);
             info.AddValue("Line.Rounded", Rounded);
             info.AddValue("Line.Label", label, typeof(TextLabel));
-            string[] keys = new string[ports.Count];
-            Port[] values = new Port[ports.Count];
-            ports.Keys.CopyTo(keys, 0);
-            ports.Values.CopyTo(values, 0);
-            info.AddValue("Line.PortKeys", keys);
-            info.AddValue("Line.Ports", values);
+            ports.AddTo<Port>(info, "Line.PortKeys", "Line.Ports");
         }
 
         /// <summary>Returns a copy of the line.</summary>

@@ -374,15 +374,9 @@ namespace Crainiate.ERM4
         /// <summary>Adds the ports read by the deserialization constructor, now complete.</summary>
         public virtual void OnDeserialization(object sender)
         {
-            if (pendingPorts != null)
-            {
-                for (int i = 0; i < pendingPortKeys.Length; i++)
-                {
-                    ports.Add(pendingPortKeys[i], pendingPorts[i]);
-                }
-                pendingPorts = null;
-                pendingPortKeys = null;
-            }
+            ports.AddAll(pendingPortKeys, pendingPorts);
+            pendingPorts = null;
+            pendingPortKeys = null;
         }
         #endregion
 
@@ -606,12 +600,7 @@ namespace Crainiate.ERM4
             info.AddValue("Shape.AllowScale", allowScale);
             info.AddValue("Shape.KeepAspect", KeepAspect);
             info.AddValue("Shape.AllowMove", AllowMove);
-            string[] keys = new string[ports.Count];
-            Port[] values = new Port[ports.Count];
-            ports.Keys.CopyTo(keys, 0);
-            ports.Values.CopyTo(values, 0);
-            info.AddValue("Shape.PortKeys", keys);
-            info.AddValue("Shape.Ports", values);
+            ports.AddTo<Port>(info, "Shape.PortKeys", "Shape.Ports");
         }
 
         /// <summary>Returns a copy of the shape.</summary>
@@ -661,15 +650,9 @@ namespace Crainiate.ERM4
         public override void OnDeserialization(object sender)
         {
             base.OnDeserialization(sender);
-            if (pendingChildren != null)
-            {
-                for (int i = 0; i < pendingChildKeys.Length; i++)
-                {
-                    children.Add(pendingChildKeys[i], pendingChildren[i]);
-                }
-                pendingChildren = null;
-                pendingChildKeys = null;
-            }
+            children.AddAll(pendingChildKeys, pendingChildren);
+            pendingChildren = null;
+            pendingChildKeys = null;
         }
 
         /// <summary>The child elements, by key.</summary>
@@ -712,12 +695,7 @@ namespace Crainiate.ERM4
         public override void GetObjectData(SerializationInfo info, StreamingContext context)
         {
             base.GetObjectData(info, context);
-            string[] keys = new string[children.Count];
-            Element[] values = new Element[children.Count];
-            children.Keys.CopyTo(keys, 0);
-            children.Values.CopyTo(values, 0);
-            info.AddValue("Complex.ChildKeys", keys);
-            info.AddValue("Complex.Children", values);
+            children.AddTo<Element>(info, "Complex.ChildKeys", "Complex.Children");
         }
 
         /// <summary>Returns a copy of the shape.</summary>
