@@ -18,6 +18,8 @@ namespace PrireNor.Tests.Canvas
                 p.Invoke("OnElementEnter", p.Check);
                 Assert.True(p.Chart.Aura.ShowIcons);
                 AuraIcon taskIcon = p.Chart.Aura.Icons.First(i => i.GetType().Name == "BpmnElementAuraIcon");
+                // Its picture can be seen: an opaque placeholder, not a transparent one.
+                Assert.Equal(255, ((System.Drawing.Bitmap)taskIcon[EAuraIconState.Normal]).GetPixel(12, 12).A);
                 GraphicalElementDescriptor type = (GraphicalElementDescriptor)taskIcon.GetType().GetProperty("BpmnElementType").GetValue(taskIcon, null);
 
                 // What OnAuraIconMouseDown hands to DoDragDrop, dropped in the Warehouse lane.
