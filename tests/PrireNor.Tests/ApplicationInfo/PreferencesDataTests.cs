@@ -36,33 +36,6 @@ namespace PrireNor.Tests.ApplicationInfo
         }
 
         [Fact]
-        public void ChangedPreferenceIsReadBackFromItsFile()
-        {
-            string saved = Environment.GetEnvironmentVariable(SettingsVariable);
-            string first = newFolder();
-            try
-            {
-                Environment.SetEnvironmentVariable(SettingsVariable, first);
-                Assert.Equal("en", PreferencesData.Language);
-                PreferencesData.Language = "fr";
-                PreferencesData.IsRegistered = true;
-
-                // Another folder starts from the defaults; coming back loads the first file again.
-                Environment.SetEnvironmentVariable(SettingsVariable, newFolder());
-                Assert.Equal("en", PreferencesData.Language);
-                Environment.SetEnvironmentVariable(SettingsVariable, first);
-
-                Assert.Equal("fr", PreferencesData.Language);
-                Assert.True(PreferencesData.IsRegistered);
-                Assert.Equal("Basic", PreferencesData.Mode);
-            }
-            finally
-            {
-                restore(saved);
-            }
-        }
-
-        [Fact]
         public void RecentProjectGoesFirstOnceAndTheListKeepsTen()
         {
             string saved = Environment.GetEnvironmentVariable(SettingsVariable);

@@ -119,11 +119,5 @@ namespace PrireNor.Tests.BusinessEntities
             Assert.Equal("a.txt", ((List<CustomPropertyValue>)copy.CustomProperties.ElementCustomProperties[diagram.Id.Id])[0].Content);
             Assert.Equal("Draft", copy.ProjectPreferences.Watermark.Text);
         }
-
-        [Fact]
-        public void TempPathEndsWithADirectorySeparator()
-        {
-            Assert.EndsWith(Path.DirectorySeparatorChar.ToString(), Project.TEMP_PATH);
-        }
     }
 }

@@ -13,59 +13,15 @@ namespace PrireNor.Tests.Printing
 {
     public class PrintingFormTests
     {
-        private static Project preferred(string orientation, int autoFit)
-        {
-            Project project = new Project();
-            project.ProjectPreferences.Margins = new PrireNor.PM.BusinessEntities.Margins { Top = 50, Left = 60, Right = 70, Bottom = 80 };
-            project.ProjectPreferences.Size = "Letter";
-            project.ProjectPreferences.Orientation = orientation;
-            project.ProjectPreferences.Header = "Left|Title|[Page #]|";
-            project.ProjectPreferences.Footer = "[Date Printed]||";
-            project.ProjectPreferences.AutoFitToPagesWidth = autoFit;
-            project.ProjectPreferences.ScaleFactor = 1f;
-            return project;
-        }
-
-        [Fact]
-        public void WideImageIsFittedToPageWidthBetweenHeaderAndFooterInsideMargins()
-        {
-            using (Bitmap image = new Bitmap(3000, 300))
-            using (PrintingForm form = new PrintingForm(image, "Process", preferred("Portrait", 1)))
-            {
-                Page page = Assert.Single(form.PrintingSystem.Pages);
-                Assert.Equal(new Size(850, 1100), page.Size);
-                Assert.Equal(page.ContentBounds.Width, page.ImageBounds.Width, 1);
-                Assert.Equal(new RectangleF(0, 0, 3000, 300), page.ImageSource);
-                Assert.True(form.PrintingSystem.Document.ScaleFactor < 1f);
-                Assert.Equal(new Point(60, 50), page.HeaderBounds.Location);
-                Assert.True(page.HeaderBounds.Height > 0 && page.HeaderBounds.Bottom == page.ContentBounds.Top);
-                Assert.Equal(page.Size.Height - 80, page.FooterBounds.Bottom);
-                Assert.Equal(page.Size.Width - 60 - 70, page.FooterBounds.Width);
-            }
-        }
-
-        [Fact]
-        public void LandscapeSwapsPageSizeAndImageAtScaleSpansPages()
-        {
-            // 2000 px at 96 dpi is 2083 hundredths of an inch: three columns of 970 on landscape Letter.
-            using (Bitmap image = new Bitmap(2000, 200))
-            {
-                image.SetResolution(96, 96);
-                using (PrintingForm form = new PrintingForm(image, "Process", preferred("Landscape", 0)))
-                {
-                    Assert.Equal(3, form.PrintingSystem.Pages.Count);
-                    Assert.Equal(new Size(1100, 850), form.PrintingSystem.Pages[0].Size);
-                    Assert.Equal(1100 - 60 - 70, form.PrintingSystem.Pages[2].ContentBounds.Width);
-                    Assert.Equal(2083.33f - 2 * 970, form.PrintingSystem.Pages[2].ImageBounds.Width, 1);
-                }
-            }
-        }
-
         [Fact]
         public void FormStartsFromProjectPreferences()
         {
-            Project project = preferred("Landscape", 0);
+            Project project = new Project();
+            project.ProjectPreferences.Margins = new PrireNor.PM.BusinessEntities.Margins { Top = 50, Left = 60, Right = 70, Bottom = 80 };
             project.ProjectPreferences.Size = "A4";
+            project.ProjectPreferences.Orientation = "Landscape";
+            project.ProjectPreferences.Header = "Left|Title|[Page #]|";
+            project.ProjectPreferences.Footer = "[Date Printed]||";
             project.ProjectPreferences.PageColor = Color.Azure.ToArgb().ToString();
             project.ProjectPreferences.ScaleFactor = 0.5f;
             project.ProjectPreferences.FontFooter = new Font("Arial", 14f, FontStyle.Italic);

@@ -9,9 +9,9 @@ using Xunit;
 namespace PrireNor.Tests.Util
 {
     /// <summary>
-    /// Sending by mail: MAPI hands the message to the mail-client stand-in (stubs/MailClient, built by
-    /// .ci/run; Mono loads libMAPI32.DLL.so from beside RalviLix, so xunit must not shadow-copy), which
-    /// keeps it in $PRIRENOR_MAIL_DIR/&lt;n&gt;/. Zip packs a folder.
+    /// The paths of sending by mail that Files/SendByMailTests does not take: MAPI reports the mail
+    /// client's error for a missing attachment, and Zip packs the folder that more than 20 attachments
+    /// are sent as.
     /// </summary>
     public class MailTests : IDisposable
     {
@@ -28,26 +28,6 @@ namespace PrireNor.Tests.Util
         {
             Environment.SetEnvironmentVariable("PRIRENOR_MAIL_DIR", savedMailDir);
             Directory.Delete(folder, true);
-        }
-
-        [Fact]
-        public void SendMailPopup_DeliversSubjectBodyAndAttachments()
-        {
-            string attach = Path.Combine(folder, "attach");
-            File.WriteAllText(Path.Combine(attach, "Project.bpm"), "project");
-            File.WriteAllText(Path.Combine(attach, "Diagram 1.jpg"), "image");
-
-            MAPI mail = new MAPI();
-            mail.AddAttachment(Path.Combine(attach, "Project.bpm"));
-            mail.AddAttachment(attach + "\\Diagram 1.jpg");
-            mail.SendMailPopup("Orders", "The project is attached.");
-
-            string message = Path.Combine(folder, "mail", "1");
-            string text = File.ReadAllText(Path.Combine(message, "message.txt"));
-            Assert.Contains("Subject: Orders", text);
-            Assert.Contains("The project is attached.", text);
-            Assert.Equal("project", File.ReadAllText(Path.Combine(message, "Project.bpm")));
-            Assert.Equal("image", File.ReadAllText(Path.Combine(message, "Diagram 1.jpg")));
         }
 
         [Fact]

@@ -9,11 +9,18 @@ namespace PrireNor.Tests.Window
     public class ZoomTests
     {
         [Fact]
-        public void TheComboTheSliderOneHundredPercentAndFitZoomTheDiagram()
+        public void TheButtonsTheComboTheSliderOneHundredPercentAndFitZoomTheDiagram()
         {
             using (ModelerHost host = ModelerHost.Start())
             {
                 ComboBoxItem combo = host.Get<ComboBoxItem>("cbZoomTo");
+                host.Click("btnZoomIn");
+                Assert.Equal(110f, host.Diagram.Zoom);
+                Assert.Equal("110%", combo.ControlText);
+                host.Click("btnZoomOut");
+                host.Click("btnZoomOut");
+                Assert.Equal(90f, host.Diagram.Zoom);
+
                 combo.ControlText = "150%";
                 host.Click("cbZoomTo");
                 Assert.Equal(150f, host.Diagram.Zoom);
