@@ -5,6 +5,7 @@ using PrireNor.PM.BPMN;
 using DataObject = PrireNor.PM.BPMN.DataObject;
 using PrireNor.PM.BusinessEntities;
 using PrireNor.PM.CustomProperties;
+using PrireNor.PM.Documentation.Generation;
 using PrireNor.PM.Resources;
 using PrireNor.PM.Resources.General;
 using PrireNor.PM.Resources.UI;
@@ -17,19 +18,6 @@ namespace PrireNor.PM.UI.Controls
     /// </summary>
     public class DocumentationForm : Form
     {
-        #region Constants
-
-        // ShapeTypeStrings keys in the order of the enum values (the enums have aliases, so
-        // their ToString is not reliable).
-        private static readonly string[] TaskTypeKeys = { "Task_None", "Task_Service", "Task_Receive", "Task_Send", "Task_User", "Task_Script", "Task_Manual", "Task_Reference", "Event_Error" };
-        private static readonly string[] LoopTypeKeys = { "NoneLoop", "StandardLoop", "MultiInstanceLoop" };
-        private static readonly string[] SubProcessTypeKeys = { "SubProcess_Embedded", "SubProcess_Reusable", "SubProcess_Reference" };
-        private static readonly string[] EventDetailKeys = { "Event_None", "Event_Message", "Event_Timer", "Event_Error", "Event_Cancel", "Event_Compensate", "Event_Conditional", "Event_Link", "Event_Signal", "Event_Terminate", "Event_Multiple" };
-        private static readonly string[] GatewayTypeKeys = { "Gateway_DataBased", "Gateway_Inclusive", "Gateway_Complex", "Gateway_Parallell" };
-        private static readonly string[] ExclusiveTypeKeys = { "Gateway_DataBased", "Gateway_EventBased" };
-
-        #endregion
-
         #region Instance Variables
 
         private readonly ListView listView;
@@ -87,25 +75,25 @@ namespace PrireNor.PM.UI.Controls
             add("Type", EnumStrings.GetElementType(element));
 
             if (element is Task)
-                add(MenuStrings.TaskType, text(TaskTypeKeys, (int)((Task)element).TaskType));
+                add(MenuStrings.TaskType, DocumentationElements.KeyText(DocumentationElements.TaskTypeKeys, (int)((Task)element).TaskType));
             if (element is Activity && ((Activity)element).LoopType != LoopType.None)
-                add(ShapeTypeStrings.LoopType, text(LoopTypeKeys, (int)((Activity)element).LoopType));
+                add(ShapeTypeStrings.LoopType, DocumentationElements.KeyText(DocumentationElements.LoopTypeKeys, (int)((Activity)element).LoopType));
             if (element is SubProcess)
             {
-                add(MenuStrings.SubProcessType, text(SubProcessTypeKeys, (int)((SubProcess)element).SubProcessType));
+                add(MenuStrings.SubProcessType, DocumentationElements.KeyText(DocumentationElements.SubProcessTypeKeys, (int)((SubProcess)element).SubProcessType));
                 if (((SubProcess)element).IsATransaction)
                     add(MenuStrings.IsATransaction, "Yes");
             }
             if (element is StartEvent)
-                add(MenuStrings.Trigger, text(EventDetailKeys, (int)((StartEvent)element).Trigger.EventDetailType));
+                add(MenuStrings.Trigger, DocumentationElements.KeyText(DocumentationElements.EventDetailKeys, (int)((StartEvent)element).Trigger.EventDetailType));
             if (element is IntermediateEvent)
-                add(MenuStrings.Trigger, text(EventDetailKeys, (int)((IntermediateEvent)element).Trigger.EventDetailType));
+                add(MenuStrings.Trigger, DocumentationElements.KeyText(DocumentationElements.EventDetailKeys, (int)((IntermediateEvent)element).Trigger.EventDetailType));
             if (element is EndEvent)
-                add(MenuStrings.Result, text(EventDetailKeys, (int)((EndEvent)element).Result.EventDetailType));
+                add(MenuStrings.Result, DocumentationElements.KeyText(DocumentationElements.EventDetailKeys, (int)((EndEvent)element).Result.EventDetailType));
             if (element is Gateway)
                 add(MenuStrings.GatewayType, element is ExclusiveGateway
-                    ? text(ExclusiveTypeKeys, (int)((ExclusiveGateway)element).ExclusiveType)
-                    : text(GatewayTypeKeys, (int)((Gateway)element).GatewayType));
+                    ? DocumentationElements.KeyText(DocumentationElements.ExclusiveTypeKeys, (int)((ExclusiveGateway)element).ExclusiveType)
+                    : DocumentationElements.KeyText(DocumentationElements.GatewayTypeKeys, (int)((Gateway)element).GatewayType));
             if (element is DataObject && !string.IsNullOrEmpty(((DataObject)element).State))
                 add("State", ((DataObject)element).State);
             if (element is SequenceFlow && ((SequenceFlow)element).ConditionType != ConditionType.None)
@@ -121,11 +109,6 @@ namespace PrireNor.PM.UI.Controls
         #endregion
 
         #region Private methods
-
-        private static string text(string[] keys, int index)
-        {
-            return index >= 0 && index < keys.Length ? ShapeTypeStrings.ResourceManager.GetString(keys[index]) : index.ToString();
-        }
 
         private void add(string property, string value)
         {

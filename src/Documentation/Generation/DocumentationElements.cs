@@ -22,12 +22,14 @@ namespace PrireNor.PM.Documentation.Generation
 
         private const char PropertySeparator = '/';
 
-        private static readonly string[] TaskTypeKeys = { "Task_None", "Task_Service", "Task_Receive", "Task_Send", "Task_User", "Task_Script", "Task_Manual", "Task_Reference", "Event_Error" };
-        private static readonly string[] LoopTypeKeys = { "NoneLoop", "StandardLoop", "MultiInstanceLoop" };
-        private static readonly string[] SubProcessTypeKeys = { "SubProcess_Embedded", "SubProcess_Reusable", "SubProcess_Reference" };
-        private static readonly string[] EventDetailKeys = { "Event_None", "Event_Message", "Event_Timer", "Event_Error", "Event_Cancel", "Event_Compensate", "Event_Conditional", "Event_Link", "Event_Signal", "Event_Terminate", "Event_Multiple" };
-        private static readonly string[] GatewayTypeKeys = { "Gateway_DataBased", "Gateway_Inclusive", "Gateway_Complex", "Gateway_Parallell" };
-        private static readonly string[] ExclusiveTypeKeys = { "Gateway_DataBased", "Gateway_EventBased" };
+        // ShapeTypeStrings keys in the order of the enum values (the enums have aliases, so
+        // their ToString is not reliable); DocumentationForm reads them too.
+        internal static readonly string[] TaskTypeKeys = { "Task_None", "Task_Service", "Task_Receive", "Task_Send", "Task_User", "Task_Script", "Task_Manual", "Task_Reference", "Event_Error" };
+        internal static readonly string[] LoopTypeKeys = { "NoneLoop", "StandardLoop", "MultiInstanceLoop" };
+        internal static readonly string[] SubProcessTypeKeys = { "SubProcess_Embedded", "SubProcess_Reusable", "SubProcess_Reference" };
+        internal static readonly string[] EventDetailKeys = { "Event_None", "Event_Message", "Event_Timer", "Event_Error", "Event_Cancel", "Event_Compensate", "Event_Conditional", "Event_Link", "Event_Signal", "Event_Terminate", "Event_Multiple" };
+        internal static readonly string[] GatewayTypeKeys = { "Gateway_DataBased", "Gateway_Inclusive", "Gateway_Complex", "Gateway_Parallell" };
+        internal static readonly string[] ExclusiveTypeKeys = { "Gateway_DataBased", "Gateway_EventBased" };
 
         #endregion
 
@@ -173,24 +175,24 @@ namespace PrireNor.PM.Documentation.Generation
         {
             List<string[]> properties = new List<string[]>();
             if (element is Task)
-                add(properties, "TaskType", MenuStrings.TaskType, text(TaskTypeKeys, (int)((Task)element).TaskType));
+                add(properties, "TaskType", MenuStrings.TaskType, KeyText(TaskTypeKeys, (int)((Task)element).TaskType));
             if (element is Activity)
-                add(properties, "LoopType", ShapeTypeStrings.LoopType, text(LoopTypeKeys, (int)((Activity)element).LoopType));
+                add(properties, "LoopType", ShapeTypeStrings.LoopType, KeyText(LoopTypeKeys, (int)((Activity)element).LoopType));
             if (element is SubProcess)
             {
-                add(properties, "SubProcessType", MenuStrings.SubProcessType, text(SubProcessTypeKeys, (int)((SubProcess)element).SubProcessType));
+                add(properties, "SubProcessType", MenuStrings.SubProcessType, KeyText(SubProcessTypeKeys, (int)((SubProcess)element).SubProcessType));
                 add(properties, "Transaction", MenuStrings.IsATransaction, ((SubProcess)element).IsATransaction ? "Yes" : "No");
             }
             if (element is StartEvent)
-                add(properties, "Trigger", MenuStrings.Trigger, text(EventDetailKeys, (int)((StartEvent)element).Trigger.EventDetailType));
+                add(properties, "Trigger", MenuStrings.Trigger, KeyText(EventDetailKeys, (int)((StartEvent)element).Trigger.EventDetailType));
             if (element is IntermediateEvent)
-                add(properties, "Trigger", MenuStrings.Trigger, text(EventDetailKeys, (int)((IntermediateEvent)element).Trigger.EventDetailType));
+                add(properties, "Trigger", MenuStrings.Trigger, KeyText(EventDetailKeys, (int)((IntermediateEvent)element).Trigger.EventDetailType));
             if (element is EndEvent)
-                add(properties, "Result", MenuStrings.Result, text(EventDetailKeys, (int)((EndEvent)element).Result.EventDetailType));
+                add(properties, "Result", MenuStrings.Result, KeyText(EventDetailKeys, (int)((EndEvent)element).Result.EventDetailType));
             if (element is Gateway)
                 add(properties, "GatewayType", MenuStrings.GatewayType, element is ExclusiveGateway
-                    ? text(ExclusiveTypeKeys, (int)((ExclusiveGateway)element).ExclusiveType)
-                    : text(GatewayTypeKeys, (int)((Gateway)element).GatewayType));
+                    ? KeyText(ExclusiveTypeKeys, (int)((ExclusiveGateway)element).ExclusiveType)
+                    : KeyText(GatewayTypeKeys, (int)((Gateway)element).GatewayType));
             if (element is DataObject)
                 add(properties, "State", "State", ((DataObject)element).State);
             if (element is SequenceFlow)
@@ -291,7 +293,10 @@ namespace PrireNor.PM.Documentation.Generation
             return elements.Count == 0 ? "nothing" : "\"" + string.Join("\", \"", elements.ConvertAll(title).ToArray()) + "\"";
         }
 
-        private static string text(string[] keys, int index)
+        /// <summary>
+        /// Gets the text of an enum value from its key table, or the value's number when the table has none.
+        /// </summary>
+        internal static string KeyText(string[] keys, int index)
         {
             return index >= 0 && index < keys.Length ? ShapeTypeStrings.ResourceManager.GetString(keys[index]) : index.ToString();
         }
