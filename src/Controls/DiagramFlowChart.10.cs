@@ -152,9 +152,9 @@ namespace PrireNor.PM.UI.Controls
 
                         case EventDetailType.Multiple:
                             newEvent.IsThrow = !tempEvent.IsThrow;
-                            // The details are set on the original event's trigger, not on the
-                            // clone's.
-                            foreach (EventDetail detail in tempEvent.Trigger)
+                            // The details are set on the clone's trigger, not on the original
+                            // event's.
+                            foreach (EventDetail detail in newEvent.Trigger)
                             {
                                 switch (detail.EventDetailType)
                                 {

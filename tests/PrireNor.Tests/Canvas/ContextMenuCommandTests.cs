@@ -197,6 +197,15 @@ namespace PrireNor.Tests.Canvas
                 shape = (EventShape)process.Diagram[shape.BpmnElement.Id];
                 Assert.True(((MessageEventDetail)((IntermediateEvent)shape.BpmnElement).Trigger[0]).IsThrow);
                 Assert.True(shape.EventDetailMarker.IsThrow);
+
+                // A multiple event throws with each of its message and signal details.
+                process.ContextCommand(shape, "MultipleEventDetail");
+                process.ContextCommand((EventShape)process.Diagram[shape.BpmnElement.Id], "IsThrow");
+
+                IntermediateEvent multiple = (IntermediateEvent)((EventShape)process.Diagram[shape.BpmnElement.Id]).BpmnElement;
+                Assert.True(multiple.IsThrow);
+                Assert.True(((MessageEventDetail)multiple.Trigger[0]).IsThrow);
+                Assert.True(((SignalEventDetail)multiple.Trigger[1]).IsThrow);
             }
         }
 
