@@ -295,9 +295,11 @@ namespace PrireNor.PM.UI.Controls
                 balloon.Size = label.Size;
 
 
-                // The anchor rectangle takes the element's size. A null element throws here, which
-                // is reachable from the no-element branch of showActionValue.
-                Size size = new Size(Convert.ToInt32(element.Rectangle.Width), Convert.ToInt32(element.Rectangle.Height));
+                // The anchor rectangle takes the element's size. A null element, as in the
+                // no-element branch of showActionValue, gives an empty size.
+                Size size = element != null
+                    ? new Size(Convert.ToInt32(element.Rectangle.Width), Convert.ToInt32(element.Rectangle.Height))
+                    : Size.Empty;
 
                 // The point is shifted by the scroll offsets so the balloon follows the visible
                 // position rather than the diagram position.
