@@ -1346,9 +1346,7 @@ namespace PrireNor.PM.UI
                                 DocumentationGenerator generator = factory.createDocumentationGenerator(format, this);
                                 Hashtable documentationImages = getDocumentationImages();
 
-                                // A stored path takes priority over the file just chosen, so
-                                // changing the file name in the dialog has no effect once a path
-                                // has been saved.
+                                // The output is written to the file chosen in the dialog.
                                 if (format == DocumentationGenerationType.Word)
                                 {
                                     if (string.IsNullOrEmpty(elementManager.Project.ProjectPreferences.WordPath))
@@ -1357,7 +1355,7 @@ namespace PrireNor.PM.UI
                                     }
                                     else
                                     {
-                                        generator.ExportPath = elementManager.Project.ProjectPreferences.WordPath;
+                                        generator.ExportPath = dialog.FileName;
                                     }
                                 }
                                 else if (format == DocumentationGenerationType.Pdf)
@@ -1368,7 +1366,7 @@ namespace PrireNor.PM.UI
                                     }
                                     else
                                     {
-                                        generator.ExportPath = elementManager.Project.ProjectPreferences.PdfPath;
+                                        generator.ExportPath = dialog.FileName;
                                     }
                                 }
 

@@ -48,11 +48,14 @@ namespace PrireNor.Tests.Publishing
                 project.Host.Click("btnExportWord");
                 File.Delete(file);
                 project.Wizard = wizard => Assert.True(false, "The quick run opened the wizard.");
-                project.FilePath = file;
+                // The save dialog offers the last file; another name is chosen in it.
+                string other = Path.Combine(project.Folder, "orders-again.doc");
+                project.FilePath = other;
 
                 project.Host.Click("btnQuickDocWord");
 
-                string rtf = File.ReadAllText(file);
+                Assert.False(File.Exists(file));
+                string rtf = File.ReadAllText(other);
                 Assert.Contains("Check order", rtf);
                 Assert.DoesNotContain("Ship goods", rtf);
             }
