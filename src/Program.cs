@@ -77,6 +77,12 @@ namespace PrireNor.PM.UI
                         // this startup does not carry into the session.
                         PreferencesData.Update = false;
                         Application.Run(new FrmModeler());
+                        // Close disposes the handle once the main window has closed, so the name
+                        // stays held while this instance runs.
+                        if (applicationMutex != null)
+                            applicationMutex.Close();
+                        if (applicationLock != null)
+                            applicationLock.Close();
                     }
                 }
             }
@@ -189,11 +195,8 @@ namespace PrireNor.PM.UI
 
                     //Release the mutex.
                     applicationMutex.ReleaseMutex();
-                    // Close disposes the handle after the release, so this process no longer keeps
-                    // the name alive.
-                    applicationMutex.Close();
-                    if (applicationLock != null)
-                        applicationLock.Close();
+                    // This release balances only the WaitOne above. The initial ownership from
+                    // the create stays held until Main closes the handle.
                 }
                 else //If the mutex isn't created then there is one instance running and the application cannot be loaded. The current instance is closed.
                     runApplication = false;

@@ -52,15 +52,18 @@ namespace PrireNor.Tests.Online
             }
         }
 
-        [Fact]
-        public void ASecondCopyStartedDuringTheCheckEndsAtOnce()
+        [Theory]
+        [InlineData("1.6.0.0")]
+        [InlineData("1.5.0.1")]
+        public void ASecondCopyStartedWhileTheFirstRunsEndsAtOnce(string offeredVersion)
         {
-            using (UpdateServerStandIn server = new UpdateServerStandIn("1.6.0.0"))
+            using (UpdateServerStandIn server = new UpdateServerStandIn(offeredVersion))
             using (Process first = startProgram(server))
             {
                 try
                 {
-                    // The first copy has asked the server and waits in the upgrade dialog.
+                    // The first copy has asked the server and waits in the upgrade dialog, or,
+                    // with nothing newer offered, opens its window.
                     Assert.Contains("modelerinfo.xml", server.WaitForRequest());
                     using (Process second = startProgram(server))
                     {
