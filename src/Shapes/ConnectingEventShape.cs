@@ -149,7 +149,13 @@ namespace PrireNor.PM.UI.Shapes
 		#region ICloneable implementation
 		public override object Clone()
 		{
-			return new ConnectingEventShape(this);
+			ConnectingEventShape clone = new ConnectingEventShape(this);
+			// The copy constructor does not configure the element, so the clone gets its own marker.
+			clone.eventDetailMarker = new EventDetailMarker();
+			clone.eventDetailMarker.Size = eventDetailMarker.Size;
+			if (bpmnEvent != null)
+				clone.BpmnEvent = bpmnEvent;
+			return clone;
 		}
 		#endregion
 	}
