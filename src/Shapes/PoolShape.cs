@@ -67,12 +67,12 @@ namespace PrireNor.PM.UI.Shapes
     {
       foreach (LaneShape lane in prototype.lanes)
       {
-        lanes.Add((LaneShape)lane.Clone());
+        this.insertLane(lanes.Count, (LaneShape)lane.Clone());
       }
 
       foreach (MilestoneShape milestone in prototype.milestones)
       {
-        milestones.Add((MilestoneShape)milestone.Clone());
+        this.insertMilestone(milestones.Count, (MilestoneShape)milestone.Clone());
       }
     }
 
