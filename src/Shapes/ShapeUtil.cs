@@ -41,9 +41,9 @@ namespace PrireNor.PM.UI.Shapes
             // ¿a cuanto equivale roundPercentage%?
             // La idea del cornerSize es tomar ese porcentaje, para obtener como resultado un
             // circulo con diámetro cornerSize y ese círculo inscrito en la esquina
-            // cornerSize debe ir entre 0 y la menor dimensión del rectángulo
+            // cornerSize debe ir entre 0 y la mitad de la menor dimensión del rectángulo
 
-            if (cornerSize < 0 || cornerSize > width || cornerSize > height)
+            if (cornerSize < 0 || 2 * cornerSize > width || 2 * cornerSize > height)
             {
                 // Because the arcs take 2*cornerSize, only corner sizes up to half the smaller
                 // side keep the arcs from overlapping.
