@@ -252,7 +252,7 @@ namespace PrireNor.PM.UI.Shapes
       {
         // Only the first 30 units of the lane, where its vertical label is drawn, count as the
         // label.
-        RectangleF r = new RectangleF (lane.X, lane.Y, 30, lane.Height);
+        RectangleF r = new RectangleF (lane.X, lane.Y, LaneShape.TEXT_WIDTH, lane.Height);
 
         if (r.Contains(point))
         {
@@ -425,7 +425,7 @@ namespace PrireNor.PM.UI.Shapes
       foreach (MilestoneShape milestone in milestones)
       {
         // The top 30 units of a milestone, its header row, count as the label.
-        RectangleF r = new RectangleF(milestone.X, milestone.Y, milestone.Width, 30);
+        RectangleF r = new RectangleF(milestone.X, milestone.Y, milestone.Width, MilestoneShape.TEXT_HEIGHT);
 
         if (r.Contains(point))
         {
@@ -709,7 +709,7 @@ namespace PrireNor.PM.UI.Shapes
         // RenderMilestones.
         if (this.milestones.Count > 0)
         {
-          graphics.DrawLine(bp, (this.Width), this.Height, this.Width, 30);
+          graphics.DrawLine(bp, (this.Width), this.Height, this.Width, MilestoneShape.TEXT_HEIGHT);
         }
         else
         {
@@ -760,7 +760,7 @@ namespace PrireNor.PM.UI.Shapes
           float z = 15;
 
           graphics.DrawLine(bp, this.Width, 0, this.Width + z, z);
-          graphics.DrawLine(bp, this.Width + z, z, this.Width, 30);
+          graphics.DrawLine(bp, this.Width + z, z, this.Width, MilestoneShape.TEXT_HEIGHT);
         }
 
         foreach (MilestoneShape milestone in this.milestones)
