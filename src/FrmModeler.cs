@@ -1443,8 +1443,9 @@ namespace PrireNor.PM.UI
                         customPropertyManager.import(dialog.FileName);
 
                         // Only the element definitions are replaced. Per-element values are left
-                        // as they were, and the project is not marked changed.
+                        // as they were, and the project is marked changed.
                         elementManager.Project.CustomProperties.Elements = customPropertyManager.Elements;
+                        elementManager.HaveChanged = true;
                     }
                     catch (Exception e)
                     {
@@ -3609,12 +3610,13 @@ namespace PrireNor.PM.UI
                     //Updates the information of the test label and the color checkers
                     if (this.ActiveDiagram.ActiveElement is LaneShape)
                     {
-                        // This format is worked out but never applied to the ribbon.
                         format = (this.ActiveDiagram.ActiveElement as LaneShape).BpmnElement.GraphicalProperties.Formatting;
+                        SetFormattingInfo(format);
                     }
                     else if (this.ActiveDiagram.ActiveElement is MilestoneShape)
                     {
                         format = (this.ActiveDiagram.ActiveElement as MilestoneShape).BpmnElement.GraphicalProperties.Formatting;
+                        SetFormattingInfo(format);
                     }
                 }
             }

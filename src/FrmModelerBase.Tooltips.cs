@@ -64,9 +64,8 @@ namespace PrireNor.PM.UI
 		private void tooltipHelp_BeforeTooltipDisplay(object sender, SuperTooltipEventArgs e)
 		{
 			BaseItem item = e.Source as BaseItem;
-			// Raises the tooltip by half the item's width, which is measured horizontally even
-			// though the offset is vertical.
-			e.Location = new Point(e.Location.X, e.Location.Y - item.DisplayRectangle.Size.Width / 2);
+			// Raises the tooltip by half the item's height.
+			e.Location = new Point(e.Location.X, e.Location.Y - item.DisplayRectangle.Size.Height / 2);
 		}
 
 		private void setToolTip(SubItemsCollection list)

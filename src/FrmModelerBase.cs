@@ -536,9 +536,9 @@ namespace PrireNor.PM.UI
             }
             catch
             {
-                // If the install check throws, the hint falls back to the installed wording rather
-                // than leaving the button without a tooltip.
-                this.btnExecute.Tooltip = Resources.UI.Messages.btnExecuteTooltipInstalled;
+                // If the install check throws, the hint takes the not-installed wording, as a click
+                // then takes the not-installed path.
+                this.btnExecute.Tooltip = Resources.UI.Messages.btnExecuteTooltip;
             }
         }
 

@@ -166,7 +166,7 @@ namespace PrireNor.PM.UI.Aura
       if (state == EAuraIconState.Over)
       {
         GraphicsPath gp = new GraphicsPath ();
-        ShapeUtil.DrawRoundedRectangle (gp, -2, -2, (int)this.Width + 2, (int)this.Height + 2, 0.1f);
+        ShapeUtil.DrawRoundedRectangle (gp, -2, -2, (int)this.Width + 4, (int)this.Height + 4, 0.1f);
         graphics.FillPath (overBrush, gp);
       }
 

@@ -103,8 +103,8 @@ namespace PrireNor.PM.UI.Controls
 					new Crainiate.ERM4.SizeChangedEventHandler(this.onShapeSizeChanged);
 
 
-				poolShape.Label.FontName = defaulNameFont;
-				poolShape.BpmnElement.GraphicalProperties.Formatting.FontName =
+				poolShape.GetMilestoneShape(milestone.Id).Label.FontName = defaulNameFont;
+				milestone.GraphicalProperties.Formatting.FontName =
 					defaulNameFont;
 
 				this.SelectElements(false);

@@ -661,9 +661,9 @@ namespace PrireNor.PM.UI.Controls
                 }
 
                 // Lane and milestone labels are only checked when nothing selectable was hit and
-                // no lane is being resized. Lanes are looked up before milestones, so a lane label
-                // wins wherever the two overlap.
-                if (this.CurrentMouseElements.MouseStartSelectable == null && sizingLane == null)
+                // no lane or milestone is being resized. Lanes are looked up before milestones, so
+                // a lane label wins wherever the two overlap.
+                if (this.CurrentMouseElements.MouseStartSelectable == null && sizingLane == null && sizingMilestone == null)
                 {
                     PoolShape currentPool = getPoolFromLocation(pointer);
                     if (currentPool != null)

@@ -660,8 +660,8 @@ namespace PrireNor.PM.UI.Controls
           Margin = new Margin(
             pool.X,
             pool.GraphicalProperties.Y,
-            DiagramSize.Width - pool.GraphicalProperties.Width - 1,
-            DiagramSize.Height - pool.GraphicalProperties.Height - 1);
+            DiagramSize.Width - pool.X - pool.GraphicalProperties.Width - 1,
+            DiagramSize.Height - pool.GraphicalProperties.Y - pool.GraphicalProperties.Height - 1);
         }
       }
     }

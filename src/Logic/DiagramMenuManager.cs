@@ -1314,6 +1314,7 @@ namespace PrireNor.PM.UI.Logic
 
                 // Show all Event Details SubMenu
                 this.eventDetailMenu.Tools.Clear();
+                this.eventDetailMenu.SharedProps.Caption = MenuStrings.Trigger;
                 this.eventDetailMenu.SharedProps.AppearancesSmall.Appearance.Image = ShapeTypeImages.Intermediate_Event_24;
                 this.contextMenuManager.Tools[MessageEventDetailKey].SharedProps.AppearancesSmall.Appearance.Image = ShapeTypeImages.Intermediate_Event_Message_24;
                 this.contextMenuManager.Tools[TimerEventDetailKey].SharedProps.AppearancesSmall.Appearance.Image = ShapeTypeImages.Intermediate_Event_Timer_24;
@@ -1758,8 +1759,7 @@ namespace PrireNor.PM.UI.Logic
 
                 // An expanded sub-process can always collapse. A collapsed one can expand only
                 // when there is content to show: it is embedded, it references an embedded
-                // sub-process, or it reaches a diagram through a reusable one. The tooltip is set
-                // only in the expanded branch and keeps its last value otherwise.
+                // sub-process, or it reaches a diagram through a reusable one.
                 if (subProcessShape.Expanded)
                 {
                     this.contextMenuManager.Tools[ExpandCollapseKey].SharedProps.Caption = MenuStrings.Collapse;
@@ -1771,6 +1771,7 @@ namespace PrireNor.PM.UI.Logic
                 {
                     this.contextMenuManager.Tools[ExpandCollapseKey].SharedProps.Caption = MenuStrings.Expand;
                     this.contextMenuManager.Tools[ExpandCollapseKey].SharedProps.AppearancesSmall.Appearance.Image = Images.Expand_24;
+                    this.contextMenuManager.Tools[ExpandCollapseKey].SharedProps.ToolTipText = TooltipInformation.Tooltip_Expand;
 
                     switch (subProcess.SubProcessType)
                     {

@@ -108,12 +108,12 @@ namespace PrireNor.PM.UI.Logic
                     float y = currentMilestone.PoolContainer.Y + currentMilestone.Y;
                     float height = currentMilestone.Height;
                     // The tab is a 15-unit arrowhead that points right, drawn from the top down to
-                    // TEXT_WIDTH. After that a straight line runs to the bottom.
+                    // TEXT_HEIGHT. After that a straight line runs to the bottom.
                     float tab = 15;
 
                     graphics.DrawLine(linePen, x, y, x + tab, y + tab);
-                    graphics.DrawLine(linePen, x + tab, y + tab, x, y + LaneShape.TEXT_WIDTH);
-                    graphics.DrawLine(linePen, x , y + LaneShape.TEXT_WIDTH, x, y + height);
+                    graphics.DrawLine(linePen, x + tab, y + tab, x, y + MilestoneShape.TEXT_HEIGHT);
+                    graphics.DrawLine(linePen, x , y + MilestoneShape.TEXT_HEIGHT, x, y + height);
                 }
             }
         }

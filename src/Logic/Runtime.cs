@@ -76,11 +76,11 @@ namespace PrireNor.PM.UI.Logic
                                         return false;
                                     }
 
-                                    // SequenceFlow is from a Event with error trigger
+                                    // SequenceFlow is from a Event with cancel trigger
                                     if (mouseStartConnectingShape is ConnectingEventShape)
                                     {
                                         // Flows leaving an attached event may only go to
-                                        // activities. An error trigger further requires a
+                                        // activities. A cancel trigger further requires a
                                         // transaction sub-process.
                                         if (!(mouseMoveBaseShape is ActivityShape))
                                         {
@@ -90,7 +90,7 @@ namespace PrireNor.PM.UI.Logic
                                         ConnectingEventShape connectingEvent = (ConnectingEventShape)mouseStartConnectingShape;
                                         // Only the first trigger is inspected; this assumes the
                                         // trigger list is non-empty.
-                                        if (connectingEvent.BpmnEvent.Trigger[0].EventDetailType == EventDetailType.Error)
+                                        if (connectingEvent.BpmnEvent.Trigger[0].EventDetailType == EventDetailType.Cancel)
                                         {
                                             SubProcessShape subprocess = mouseMoveBaseShape as SubProcessShape;
                                             if (subprocess == null || !((SubProcess)subprocess.BpmnElement).IsATransaction)

@@ -29,5 +29,39 @@ namespace PrireNor.Tests.Canvas
                 Assert.Equal(new PointF(start.X + 100, start.Y + 150), attached.End.Location);
             }
         }
+
+        [Fact]
+        public void AnAttachedErrorEventMovesToAnotherTaskButACancelEventOnlyToATransaction()
+        {
+            using (ModelerHost host = ModelerHost.Start())
+            {
+                ProcessOnCanvas process = ProcessOnCanvas.Draw(host);
+                CanvasProcess canvas = CanvasProcess.Of(host);
+                // Beside the pool: an error event's own task is put outside any pool, and a flow keeps to one pool.
+                BaseShape check = canvas.Drop("Task", 805, 70);
+                BaseShape ship = canvas.Drop("Task", 805, 220);
+                SubProcessShape transaction = (SubProcessShape)process.Add(new EmbeddedSubProcess(), 200, 200);
+                process.ContextCommand(transaction, "IsATransaction");
+                process.ContextCommand(process.Diagram[transaction.BpmnElement.Id], "AttachCancelEvent");
+                process.ContextCommand(check, "AttachErrorEvent");
+                ConnectingEventShape[] attached = process.Diagram.Lines.Values.OfType<ConnectingEventShape>().ToArray();
+                ConnectingEventShape cancel = attached.Single(a => a.BpmnEvent.Trigger.EventDetailType == EventDetailType.Cancel);
+                ConnectingEventShape error = attached.Single(a => a.BpmnEvent.Trigger.EventDetailType == EventDetailType.Error);
+
+                moveStart(canvas, error, ship);
+                moveStart(canvas, cancel, process.Task2);
+
+                Assert.Same(ship, error.Start.DockedElement);
+                Assert.NotSame(process.Task2, cancel.Start.DockedElement);
+            }
+        }
+
+        /// <summary>Drags the start of the attached event's flow with the mouse onto a shape.</summary>
+        private static void moveStart(CanvasProcess canvas, ConnectingEventShape attached, BaseShape target)
+        {
+            canvas.Chart.SelectElements(false);
+            attached.Selected = true;
+            canvas.Drag(attached.FirstPoint.X, attached.FirstPoint.Y, target.Center.X, target.Center.Y);
+        }
     }
 }

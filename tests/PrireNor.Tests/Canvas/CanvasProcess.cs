@@ -38,9 +38,7 @@ namespace PrireNor.Tests.Canvas
 
         public static CanvasProcess Draw()
         {
-            CanvasProcess p = new CanvasProcess();
-            p.Host = ModelerHost.Start();
-            p.Chart = p.Host.Diagram;
+            CanvasProcess p = Of(ModelerHost.Start());
             p.Pool = (PoolShape)p.Drop("Pool", 340, 150);
             p.Drop(PrireNor.PM.Resources.General.ShapeTypeStrings.Lane, 200, 150);
             p.Drop(PrireNor.PM.Resources.General.ShapeTypeStrings.Lane, 200, 240);
@@ -50,6 +48,12 @@ namespace PrireNor.Tests.Canvas
             p.End = p.Drop("End event", 560, 150);
             p.Ship = p.Drop("Task", 420, 300);
             return p;
+        }
+
+        /// <summary>The canvas of the selected diagram of a started window, to be driven as drawn on it.</summary>
+        public static CanvasProcess Of(ModelerHost host)
+        {
+            return new CanvasProcess { Host = host, Chart = host.Diagram };
         }
 
         /// <summary>The descriptor the stencil hands out for one of its items.</summary>

@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Windows.Forms;
 using PrireNor.PM.BPMN;
+using PrireNor.PM.Resources.UI;
 using PrireNor.PM.UI.Controls;
 using PrireNor.PM.UI.Shapes;
 using PrireNor.PM.UI.Shapes.Markers;
@@ -159,6 +160,7 @@ namespace PrireNor.Tests.Canvas
                 process.ContextCommand(sub, "ExpandCollapse");
                 Assert.False(sub.Expanded);
                 Assert.Equal(contracted, sub.Size);
+                Assert.Equal(TooltipInformation.Tooltip_Expand, process.ContextMenuItem(sub, "ExpandCollapse").ToolTipText);
             }
         }
 
@@ -215,6 +217,8 @@ namespace PrireNor.Tests.Canvas
             using (ModelerHost host = ModelerHost.Start())
             {
                 ProcessOnCanvas process = ProcessOnCanvas.Draw(host);
+                // The end event's menu titles the same sub-menu "Result".
+                process.ContextMenuItem(process.End, "EventDetail");
 
                 process.ContextCommand(process.Task1, "AttachTimerEvent");
 
@@ -222,6 +226,7 @@ namespace PrireNor.Tests.Canvas
                 Assert.Same(process.Task1, attached.Start.DockedElement);
                 Assert.Equal(EventDetailType.Timer, attached.BpmnEvent.Trigger.EventDetailType);
                 Assert.True(attached.BpmnEvent.IsAttached);
+                Assert.Equal(MenuStrings.Trigger, process.ContextMenuItem(attached, "EventDetail").Text);
             }
         }
 

@@ -37,6 +37,22 @@ namespace PrireNor.Tests.Canvas
             }
         }
 
+        [Fact]
+        public void ALaneLabelClickedShowsTheLanesFormattingOnTheRibbon()
+        {
+            using (CanvasProcess p = CanvasProcess.Draw())
+            {
+                // A lane's caption is bold Arial, a task's is not.
+                p.Click(280, 150);
+                p.Click(105, 150);
+
+                PrireNor.PM.BPMN.Formatting lane = p.Sales.BpmnElement.GraphicalProperties.Formatting;
+                Assert.Same(p.Sales, p.Chart.ActiveElement);
+                Assert.Equal(lane.Bold, p.Host.Get<ButtonItem>("btnBold2").Checked);
+                Assert.Equal(lane.FontName, p.Host.Get<ComboBoxItem>("cbFont2").ControlText);
+            }
+        }
+
         private static void Formatting(ProcessOnCanvas process, System.Action<PrireNor.PM.BPMN.Formatting> check)
         {
             check(process.Task1.BpmnElement.GraphicalProperties.Formatting);

@@ -1,4 +1,5 @@
 using System.Linq;
+using DevComponents.DotNetBar;
 using PrireNor.PM.BPMN;
 using PrireNor.PM.UI.Shapes;
 using Xunit;
@@ -68,6 +69,13 @@ namespace PrireNor.Tests.Canvas
         {
             using (CanvasProcess p = CanvasProcess.Draw())
             {
+                // The pool's caption in another font, from the ribbon.
+                p.Click(60, 150);
+                ComboBoxItem font = p.Host.Get<ComboBoxItem>("cbFont2");
+                font.Expanded = true;
+                font.ControlText = "Courier New";
+                font.Expanded = false;
+
                 p.Drop("Milestone", 300, 100);
                 p.Drop("Milestone", 600, 100);
 
@@ -76,6 +84,13 @@ namespace PrireNor.Tests.Canvas
                 Assert.Equal(600 + pool.Milestones[1].GraphicalProperties.Width, pool.GraphicalProperties.Width);
                 Assert.Equal(2, p.Pool.Milestones.Count);
                 Assert.All(pool.Lanes, l => Assert.Equal(pool.GraphicalProperties.Width - 50, l.GraphicalProperties.Width));
+                Assert.Equal("Courier New", pool.GraphicalProperties.Formatting.FontName);
+                Assert.All(pool.Milestones, m => Assert.Equal(p.Chart.DefaultNameFont, m.GraphicalProperties.Formatting.FontName));
+
+                // The first milestone's resize band lies in the second's header; a press there is on the first.
+                MilestoneShape first = p.Pool.Milestones[0];
+                p.Mouse("OnMouseDown", p.Pool.X + first.X + first.Width + 5, p.Pool.Y + first.Y + 10);
+                Assert.Same(first, p.Chart.ActiveElement);
             }
         }
     }

@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using PrireNor.PM.UI.Controls;
@@ -45,6 +46,24 @@ namespace PrireNor.Tests.Canvas
                 Assert.Equal(6000, p.Chart.DiagramSize.Width);
                 Assert.True(press(p, Keys.Right));
                 Assert.Equal(6000 - 92, edge.BpmnElement.GraphicalProperties.X);
+            }
+        }
+
+        [Fact]
+        public void InAProcessDiagramADraggedTaskStopsAtThePoolsEdges()
+        {
+            using (ModelerHost host = ModelerHost.Start())
+            {
+                new DrawnProcess(host).Call("OnAddProcess");
+                CanvasProcess p = CanvasProcess.Of(host);
+                PoolShape pool = p.Chart.Shapes.Values.OfType<PoolShape>().Single();
+                BaseShape task = p.Drop("Task", pool.X + 200, pool.Y + 100);
+                p.Click(task.Center.X, task.Center.Y);
+
+                p.Drag(task.Center.X, task.Center.Y, task.Center.X + 3000, task.Center.Y + 3000);
+
+                // The margins stand one point inside the diagram size.
+                Assert.Equal(new PointF(pool.X + pool.Width + 1, pool.Y + pool.Height + 1), new PointF(task.X + task.Width, task.Y + task.Height));
             }
         }
 

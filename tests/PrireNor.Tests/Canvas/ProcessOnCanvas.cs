@@ -151,6 +151,13 @@ namespace PrireNor.Tests.Canvas
         /// </summary>
         public void ContextCommand(Element element, string key)
         {
+            this.ContextMenuItem(element, key).PerformClick();
+            this.Host.Pump(100);
+        }
+
+        /// <summary>Right-clicks the element alone and returns the context-menu item with the given key.</summary>
+        public ToolStripItem ContextMenuItem(Element element, string key)
+        {
             this.Diagram.SelectElements(false);
             ((ISelectable)element).Selected = true;
             this.Raise("OnElementMouseUp", element, new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0));
@@ -170,8 +177,7 @@ namespace PrireNor.Tests.Canvas
                 throw new ArgumentException("No menu item " + key);
             }
             menu.Close();
-            item.PerformClick();
-            this.Host.Pump(100);
+            return item;
         }
 
         private static ToolStripItem find(ToolStripItemCollection items, string key)
